@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using MileVo;
 
 namespace BRIVOLOR_Plus
 {

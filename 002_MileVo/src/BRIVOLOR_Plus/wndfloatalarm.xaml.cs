@@ -45,7 +45,7 @@ namespace BRIVOLOR_Plus
                         {
                             if (((MenuItem)item).Name == "MenuExit")
                             {
-                                ((MenuItem)item).Header = LangLibrary.Language.GetText(LangKey.S0105);
+                                ((MenuItem)item).Header = LangLibrary.Language.GetText(LangKey.Hidden);
                             }
                         }
                     }

@@ -2,6 +2,7 @@ using LangLibrary;
 using System;
 using System.Windows;
 using System.Windows.Input;
+using MileVo;
 
 namespace BRIVOLOR_Plus
 {
@@ -83,8 +84,8 @@ namespace BRIVOLOR_Plus
             _notifyType = notifyType;
             lbTitle.Content = title;
             tbMsg.Text = msg;
-            btnOK.Content = LangLibrary.Language.GetText(LangKey.S0090);
-            chkbNoRemind.Content = LangLibrary.Language.GetText(LangKey.S0096);
+            btnOK.Content = LangLibrary.Language.GetText(LangKey.GotIt);
+            chkbNoRemind.Content = LangLibrary.Language.GetText(LangKey.NoRemind);
 
         }
 

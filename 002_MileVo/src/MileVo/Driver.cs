@@ -114,6 +114,20 @@ namespace MileVo
         focus = 115,
     };
 
+    /// <summary>
+    /// Windows virtual-key codes of the media keys.
+    /// </summary>
+    public enum MEDIA_KEY_CODE : byte
+    {
+        VK_VOLUME_MUTE = 0xAD,
+        VK_VOLUME_DOWN = 0xAE,
+        VK_VOLUME_UP = 0xAF,
+        VK_MEDIA_NEXT_TRACK = 0xB0,
+        VK_MEDIA_PREV_TRACK = 0xB1,
+        VK_MEDIA_STOP = 0xB2,
+        VK_MEDIA_PLAY_PAUSE = 0xB3,
+    };
+
     public enum EXTEND_FUNCTION : int
     {
         program = 0,
@@ -128,6 +142,7 @@ namespace MileVo
         NoDevice = 0,
         DeviceReady = 1,
         MultyDevice = 2,
-        NeedAssign = 3
+        NeedAssign = 3,
+        DeviceAssigned = 4
     };
 }

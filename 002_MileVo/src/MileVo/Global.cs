@@ -11,7 +11,8 @@ using System.Text;
 using System.ComponentModel;
 using MileVo.Device;
 using System.Reflection;
-using LanguageLib;
+using LangLibrary;
+using BRIVOLOR_Plus;
 
 namespace MileVo
 {
@@ -95,6 +96,64 @@ namespace MileVo
         #endregion
 
         #region 函数
+
+        /// <summary>
+        /// Reads at start-up what the windows read from Global: the paths, the settings that they
+        /// save under "System" in the ini file, the language and the supported models. A reminder
+        /// text not saved yet is the language's own default text.
+        /// </summary>
+        public static void InitParameters()
+        {
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            AppPath = assembly.Location;
+            AppDirectory = Path.GetDirectoryName(AppPath);
+            SwVersion = assembly.GetName().Version.ToString();
+            DataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), assembly.GetName().Name);
+            LogDirectory = Path.Combine(DataDirectory, "Log");
+            Directory.CreateDirectory(LogDirectory);
+            ConfigFilePath = Path.Combine(DataDirectory, "Config.ini");
+            Ini = new CIniFileHandler(ConfigFilePath);
+
+            LanguageIndex language;
+            if (!Enum.TryParse(Ini.GetValue("System", "Language", LanguageIndex.EN.ToString()), out language))
+            {
+                language = LanguageIndex.EN;
+            }
+            ReminderFlag = (byte)ReadSetting("Reminder", ReminderFlag);
+            ReminderInterVal = (uint)ReadSetting("ReminderInterval", 60);
+            FatigueReminderCount = ReadSetting("FatigueReminderCount", FatigueReminderCount);
+            TotalClickReminderCount = ReadSetting("TotalClickReminderCount", TotalClickReminderCount);
+            IsFloatAlarmOn = ReadSetting("FloatAlarm", 0) == 1;
+            string[] position = Ini.GetValue("System", "FloatAlarmPosition", "").Split(',');
+            double x, y;
+            if (position.Length == 2 && double.TryParse(position[0], out x) && double.TryParse(position[1], out y))
+            {
+                AlarmPosition = new Point(x, y);
+            }
+
+            // Language.AllLanguages must follow LanguageIndex order, which SettingWindow's list
+            // relies on.
+            Language.SetSupportLanguages(LanguageIndex.EN, LanguageIndex.CN, LanguageIndex.JP);
+            Language.SetLanguage(language);
+            foreach (LanguageIndex lang in Language.AllLanguages)
+            {
+                for (int type = 0; type < 3; type++)
+                {
+                    ReminderText[(int)lang, type] = Ini.GetValue("System", $"ReminderText{lang}{type}", null) ?? Language.GetText(LangKey.ReminderText1 + type, lang);
+                }
+            }
+
+            GetAllSupportProduct();
+        }
+
+        /// <summary>
+        /// A whole number saved under "System", or defaultValue when it is missing or unreadable.
+        /// </summary>
+        private static int ReadSetting(string key, int defaultValue)
+        {
+            int value;
+            return int.TryParse(Ini.GetValue("System", key, ""), out value) ? value : defaultValue;
+        }
 
         /// <summary>
         /// Joins all values with commas after the tag and sends them to an attached debugger. For
@@ -235,7 +294,7 @@ namespace MileVo
                         }
                         else if ((realProduct.Vid == 0x0A5C) && (realProduct.Pid == 0x0001))
                         {
-                            if (strAssignProduct.CompareTo("GMAERG 8") == 0)
+                            if (strAssignProduct.CompareTo("GMAERG 18") == 0)
                             {
                                 realProduct = new TM190Bt();
                                 assigned = true;
@@ -861,12 +920,12 @@ namespace MileVo
         /// <summary>
         /// Queues an arrival message, which the monitor picks up on its next 100 ms poll.
         /// </summary>
-        public static void WaitForDeviceArrival(MainWindow win, uint vid, uint pid, int type)
+        public static void WaitForDeviceArrival(MainWindow win, uint vid, uint pid, int type = 0)
         {
             queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((0), vid, pid, (type)));
         }
 
-        public static void WaitForDeviceRemove(MainWindow win, uint vid, uint pid, int type)
+        public static void WaitForDeviceRemove(MainWindow win, uint vid, uint pid, int type = 0)
         {
             queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((1), vid, pid, (type)));
         }

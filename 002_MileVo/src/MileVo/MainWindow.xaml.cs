@@ -18,7 +18,7 @@ using System.Windows.Threading;
 using System.IO;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using Microsoft.Computing.RawInput;
+using BRIVOLOR_Plus;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Shell;
 using Application = System.Windows.Application;
@@ -283,7 +283,7 @@ namespace MileVo
                         // next interval counts from then.
                         this.Dispatcher.Invoke((Action)(() =>
                         {
-                            new WndMessageBox(Language.GetText(LangKey.Toast_MessageTimeDownReminder), Global.ReminderText[(int)LangLibrary.Language.LangId, 0], 0) { Owner = this, ShowInTaskbar = false }.ShowDialog();
+                            new WndMessageBox(LangLibrary.Language.GetText(LangKey.TimedReminder), Global.ReminderText[(int)LangLibrary.Language.LangId, 0], 0) { Owner = this, ShowInTaskbar = false }.ShowDialog();
                             // Refreshes the first checkbox and its text boxes from ReminderFlag
                             // after the box closes.
                             CheckNotify(0);
@@ -358,7 +358,7 @@ namespace MileVo
             // Saved as a decimal string: timed and total-click reminders on gives "5".
             Global.Ini.SetValue("System", "Reminder", Global.ReminderFlag.ToString());
             // A resource reference, so the On or Off text follows later language changes.
-            checkBox.SetResourceReference(ContentProperty, checkBox.IsChecked.GetValueOrDefault() ? Language.GetKeyString(LangKey.Common_LabelOn) : Language.GetKeyString(LangKey.Common_LabelOff));
+            checkBox.SetResourceReference(ContentProperty, checkBox.IsChecked.GetValueOrDefault() ? LangLibrary.Language.GetKeyString(LangKey.On) : LangLibrary.Language.GetKeyString(LangKey.Off));
         }
 
         /// <summary>
@@ -652,7 +652,7 @@ namespace MileVo
                 {
                     e.Handled = true;
                 }
-                else if ((IsDeviceOk) && (MessageBox.Show(Language.GetText(LangKey.Toast_MessageCloseMouse), Language.GetText(LangKey.Toast_MessageProductName), MessageBoxButton.YesNo) != MessageBoxResult.Yes))
+                else if ((IsDeviceOk) && (MessageBox.Show(LangLibrary.Language.GetText(LangKey.Toast_MessageCloseMouse), LangLibrary.Language.GetText(LangKey.Toast_MessageProductName), MessageBoxButton.YesNo) != MessageBoxResult.Yes))
                 {
                     // With a device present the user must confirm. Answering No marks the key
                     // handled, which keeps the window open.
@@ -721,7 +721,7 @@ namespace MileVo
             // X and Y are bound by column name, so series1, series2 and the translated hour text
             // must be column names of dataTable.
             series.YValueMembers = series1;
-            series.XValueMember = Language.GetText(LangKey.Toast_MessageHour);
+            series.XValueMember = LangLibrary.Language.GetText(LangKey.Hour);
             series.MarkerStyle = MarkerStyle.Circle;
             series.MarkerSize = 8;
             series.LabelForeColor = System.Drawing.Color.FromArgb(251, 201, 49);
@@ -730,7 +730,7 @@ namespace MileVo
             series2344.ChartType = SeriesChartType.Line;
             series2344.Color = System.Drawing.Color.FromArgb(64, 140, 255);
             series2344.YValueMembers = series2;
-            series2344.XValueMember = Language.GetText(LangKey.Toast_MessageHour);
+            series2344.XValueMember = LangLibrary.Language.GetText(LangKey.Hour);
             series2344.MarkerStyle = MarkerStyle.Circle;
             series2344.MarkerSize = 8;
             series2344.LabelForeColor = System.Drawing.Color.FromArgb(64, 140, 255);
@@ -743,13 +743,13 @@ namespace MileVo
                 // PointIndex equals the row index because the rows run hour 0 to 23. The text goes
                 // to a WPF popup, which closes when the pointer leaves a data point.
                 int index = e.HitTestResult.PointIndex;
-                string hour = Global.MouseClickData.Rows[index][Language.GetText(LangKey.Toast_MessageHour)].ToString();
-                string left = Global.MouseClickData.Rows[index][Language.GetText(LangKey.Toast_MessageHortionalLabel)].ToString();
-                string right = Global.MouseClickData.Rows[index][Language.GetText(LangKey.Toast_MessageVertical2Column5)].ToString();
+                string hour = Global.MouseClickData.Rows[index][LangLibrary.Language.GetText(LangKey.Hour)].ToString();
+                string left = Global.MouseClickData.Rows[index][LangLibrary.Language.GetText(LangKey.LeftClickCount)].ToString();
+                string right = Global.MouseClickData.Rows[index][LangLibrary.Language.GetText(LangKey.RightClickCount)].ToString();
                 string toolTip = string.Format("{0}：{1:D2}:00\r\n{2}：{3}\r\n{4}：{5}", 
-                                                    Language.GetText(LangKey.Toast_MessageHour), hour, 
-                                                    Language.GetText(LangKey.Toast_MessageHortionalLabel), left,
-                                                    Language.GetText(LangKey.Toast_MessageVertical2Column5), right);
+                                                    LangLibrary.Language.GetText(LangKey.Hour), hour, 
+                                                    LangLibrary.Language.GetText(LangKey.LeftClickCount), left,
+                                                    LangLibrary.Language.GetText(LangKey.RightClickCount), right);
                 popTxt.Text = toolTip;
                 pop.IsOpen = true;
             }
@@ -762,7 +762,7 @@ namespace MileVo
         private void MouseClickCallbackFunc(DataTable dataTable)
         {
             // Rebinds the whole chart on every counted click.
-            DataTableToChart(dataTable, ChartHistoryFlow, "", Language.GetText(LangKey.Toast_MessageHortionalLabel), Language.GetText(LangKey.Toast_MessageVertical2Column5));
+            DataTableToChart(dataTable, ChartHistoryFlow, "", LangLibrary.Language.GetText(LangKey.LeftClickCount), LangLibrary.Language.GetText(LangKey.RightClickCount));
         }
 
         /// <summary>
@@ -798,9 +798,9 @@ namespace MileVo
             chkbReminder3.IsChecked = (Global.ReminderFlag & 4) == 4;
             tbTotalClicksReminder.IsEnabled = (Global.ReminderFlag & 4) == 4;
             tbReminder3.IsEnabled = (Global.ReminderFlag & 4) == 4;
-            chkbReminder1.SetResourceReference(ContentProperty, (bool)chkbReminder1.IsChecked ? Language.GetKeyString(LangKey.Common_LabelOn) : Language.GetKeyString(LangKey.Common_LabelOff));
-            chkbReminder2.SetResourceReference(ContentProperty, (bool)chkbReminder2.IsChecked ? Language.GetKeyString(LangKey.Common_LabelOn) : Language.GetKeyString(LangKey.Common_LabelOff));
-            chkbReminder3.SetResourceReference(ContentProperty, (bool)chkbReminder3.IsChecked ? Language.GetKeyString(LangKey.Common_LabelOn) : Language.GetKeyString(LangKey.Common_LabelOff));
+            chkbReminder1.SetResourceReference(ContentProperty, (bool)chkbReminder1.IsChecked ? LangLibrary.Language.GetKeyString(LangKey.On) : LangLibrary.Language.GetKeyString(LangKey.Off));
+            chkbReminder2.SetResourceReference(ContentProperty, (bool)chkbReminder2.IsChecked ? LangLibrary.Language.GetKeyString(LangKey.On) : LangLibrary.Language.GetKeyString(LangKey.Off));
+            chkbReminder3.SetResourceReference(ContentProperty, (bool)chkbReminder3.IsChecked ? LangLibrary.Language.GetKeyString(LangKey.On) : LangLibrary.Language.GetKeyString(LangKey.Off));
 
             _reminderTextBox[0] = tbReminder1;
             _reminderTextBox[1] = tbReminder2;
@@ -911,11 +911,11 @@ namespace MileVo
                     {
                         if (((MenuItem)menu).Name == "MenuOpen")
                         {
-                            ((MenuItem)menu).Header = Language.GetText(LangKey.Common_LabelOpen);
+                            ((MenuItem)menu).Header = LangLibrary.Language.GetText(LangKey.Open);
                         }
                         else if (((MenuItem)menu).Name == "MenuExit")
                         {
-                            ((MenuItem)menu).Header = Language.GetText(LangKey.Common_LabelExit);
+                            ((MenuItem)menu).Header = LangLibrary.Language.GetText(LangKey.Exit);
                         }
                     }
                 }
@@ -1069,14 +1069,14 @@ namespace MileVo
                                                 // The column is looked up by its translated name,
                                                 // which must match the names LanguageChanged gave
                                                 // the columns for the current language.
-                                                Global.MouseClickData.Rows[DateTime.Now.Hour][Language.GetText(LangKey.Toast_MessageHortionalLabel)] = MouseClickCount[DateTime.Now.Hour, 0];
+                                                Global.MouseClickData.Rows[DateTime.Now.Hour][LangLibrary.Language.GetText(LangKey.LeftClickCount)] = MouseClickCount[DateTime.Now.Hour, 0];
                                                 MouseClickCallbackFunc(Global.MouseClickData);
                                                 isMouseButtonClick = true;
                                             }
                                             else if (vfp.param[0] == 2) // 右键
                                             {
                                                 MouseClickCount[DateTime.Now.Hour, 1] += 1;
-                                                Global.MouseClickData.Rows[DateTime.Now.Hour][Language.GetText(LangKey.Toast_MessageVertical2Column5)] = MouseClickCount[DateTime.Now.Hour, 1];
+                                                Global.MouseClickData.Rows[DateTime.Now.Hour][LangLibrary.Language.GetText(LangKey.RightClickCount)] = MouseClickCount[DateTime.Now.Hour, 1];
                                                 MouseClickCallbackFunc(Global.MouseClickData);
                                                 isMouseButtonClick = true;
                                             }
@@ -1104,12 +1104,12 @@ namespace MileVo
                                                         // hook, so further WM_INPUT messages are handled
                                                         // while the box is open. WndMessageBox.IsOpening is
                                                         // what stops them from opening another box.
-                                                        new WndMessageBox(Language.GetText(LangKey.Toast_MessageStrengthReminder), Global.ReminderText[(int)LangLibrary.Language.LangId, 1], 1) { Owner = this, ShowInTaskbar = false }.ShowDialog();
+                                                        new WndMessageBox(LangLibrary.Language.GetText(LangKey.FatigueReminder), Global.ReminderText[(int)LangLibrary.Language.LangId, 1], 1) { Owner = this, ShowInTaskbar = false }.ShowDialog();
                                                         CheckNotify(1);
                                                     }
                                                     else if ((Global.ReminderFlag & 0x04) == 0x04 && clickNum % Global.TotalClickReminderCount == 0)
                                                     {
-                                                        new WndMessageBox(Language.GetText(LangKey.Toast_MessageTotalClickReminder), Global.ReminderText[(int)LangLibrary.Language.LangId, 2], 2) { Owner = this, ShowInTaskbar = false }.ShowDialog();
+                                                        new WndMessageBox(LangLibrary.Language.GetText(LangKey.TotalClicksReminder), Global.ReminderText[(int)LangLibrary.Language.LangId, 2], 2) { Owner = this, ShowInTaskbar = false }.ShowDialog();
                                                         CheckNotify(2);
                                                     }
                                                 }
@@ -1492,7 +1492,7 @@ namespace MileVo
             // Same rule as the close button: confirmation only while a device is present.
             if (IsDeviceOk)
             {
-                if (MessageBox.Show(Language.GetText(LangKey.Toast_MessageCloseMouse), Language.GetText(LangKey.Toast_MessageProductName), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                if (MessageBox.Show(LangLibrary.Language.GetText(LangKey.Toast_MessageCloseMouse), LangLibrary.Language.GetText(LangKey.Toast_MessageProductName), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     notifyIcon.Visible = false;
                     Close();
@@ -1547,7 +1547,7 @@ namespace MileVo
                 tbTotalClicksReminder.IsEnabled = enable;
                 tbReminder3.IsEnabled = enable;
             }
-            chkb.SetResourceReference(ContentProperty, (bool)chkb.IsChecked ? Language.GetKeyString(LangKey.Common_LabelOn) : Language.GetKeyString(LangKey.Common_LabelOff));
+            chkb.SetResourceReference(ContentProperty, (bool)chkb.IsChecked ? LangLibrary.Language.GetKeyString(LangKey.On) : LangLibrary.Language.GetKeyString(LangKey.Off));
         }
 
         #region 系統設置
@@ -1583,7 +1583,7 @@ namespace MileVo
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
             // With a device present, closing needs confirmation; without one it closes at once.
-            if ((IsDeviceOk) && (MessageBox.Show(Language.GetText(LangKey.Toast_MessageCloseMouse), Language.GetText(LangKey.Toast_MessageProductName), MessageBoxButton.YesNo) == MessageBoxResult.Yes))
+            if ((IsDeviceOk) && (MessageBox.Show(LangLibrary.Language.GetText(LangKey.Toast_MessageCloseMouse), LangLibrary.Language.GetText(LangKey.Toast_MessageProductName), MessageBoxButton.YesNo) == MessageBoxResult.Yes))
             {
                 Close();
             }
@@ -1605,15 +1605,15 @@ namespace MileVo
             bool isNoItems = (lvMenu.ItemsSource == null);
             lvMenu.ItemsSource = null;
             listMenu.Clear();
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuDefault));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuDisable));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuKeyboardFunction));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuMouseFunction));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuStartProgram));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuMultiMediaPlayer));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuWinSystemFunction));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuTextInput));
-            listMenu.Add(Language.GetText(LangKey.MouseSetting_MenuUserConfiguration));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.Default));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.Disable));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.UserDefinedKeys));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.MouseFunction));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.StartProgram));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.MultiMediaPlayer));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.WinSystemFunction));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.TextInput));
+            listMenu.Add(LangLibrary.Language.GetText(LangKey.UserConfiguration));
             if (!isNoItems)
             {
                 lvMenu.ItemsSource = listMenu;
@@ -1621,54 +1621,54 @@ namespace MileVo
             cmbbProfile.Visibility = Visibility.Visible;
             tbPrfile.Visibility = Visibility.Hidden;
             List<string> list5 = new List<string>();
-            list5.Add(Language.GetText(LangKey.MouseSetting_MouseFunction_MenuLeftButton));
-            list5.Add(Language.GetText(LangKey.MouseSetting_MouseFunction_MenuRightButton));
-            list5.Add(Language.GetText(LangKey.MouseSetting_MouseFunction_MenuMidButton));
-            list5.Add(Language.GetText(LangKey.MouseSetting_Content_DoubleClick));
-            list5.Add(Language.GetText(LangKey.MouseSetting_Content_BackButton));
-            list5.Add(Language.GetText(LangKey.MouseSetting_Content_NextButton));
+            list5.Add(LangLibrary.Language.GetText(LangKey.MouseLeft));
+            list5.Add(LangLibrary.Language.GetText(LangKey.MouseRight));
+            list5.Add(LangLibrary.Language.GetText(LangKey.MouseMiddle));
+            list5.Add(LangLibrary.Language.GetText(LangKey.DoubleClick));
+            list5.Add(LangLibrary.Language.GetText(LangKey.Backward));
+            list5.Add(LangLibrary.Language.GetText(LangKey.Forward));
             cmbbMouseBtn.ItemsSource = list5;
             // Every combo box is rebuilt with translated text and reset to its first entry.
             cmbbMouseBtn.SelectedIndex = 0;
 
             List<string> list6 = new List<string>();
-            list6.Add(Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuToNextTrack));
-            list6.Add(Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuToLastTrack));
-            list6.Add(Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuTogglePlayOrPause));
-            list6.Add(Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuStopPlay));
-            list6.Add(Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuTurnDownVolume));
-            list6.Add(Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuTurnUpVolume));
-            list6.Add(Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuMute));
+            list6.Add(LangLibrary.Language.GetText(LangKey.Next));
+            list6.Add(LangLibrary.Language.GetText(LangKey.Previous));
+            list6.Add(LangLibrary.Language.GetText(LangKey.PlayPause));
+            list6.Add(LangLibrary.Language.GetText(LangKey.Stop));
+            list6.Add(LangLibrary.Language.GetText(LangKey.VolumeDown));
+            list6.Add(LangLibrary.Language.GetText(LangKey.VolumeUp));
+            list6.Add(LangLibrary.Language.GetText(LangKey.Mute));
             cmbbMultyMedia.ItemsSource = list6;
             cmbbMultyMedia.SelectedIndex = 0;
 
             // Item order must match the idx2 branches in btnApply.
             List<string> list7 = new List<string>();
-            list7.Add(Language.GetText(LangKey.MouseProfile_MenuCopy));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuLockComputer));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchUser));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStandby));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchProgram));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuCloseWindow));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMaximizeWindow));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMinimizeWindow));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuShowWhichPrograms));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartScreenKeyboard));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuOpenTaskManager));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartWinSystem));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchFormattingIme));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuZoomWindowNarrow));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenCapture));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenMagnifier));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMirrorScreen));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordSound));
-            list7.Add(Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordScreen));
+            list7.Add(LangLibrary.Language.GetText(LangKey.Copy));
+            list7.Add(LangLibrary.Language.GetText(LangKey.LockWindows));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchUser));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStandby));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchProgram));
+            list7.Add(LangLibrary.Language.GetText(LangKey.WindowClose));
+            list7.Add(LangLibrary.Language.GetText(LangKey.WindowMaximize));
+            list7.Add(LangLibrary.Language.GetText(LangKey.WindowMinimize));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuShowWhichPrograms));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartScreenKeyboard));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuOpenTaskManager));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartWinSystem));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchFormattingIme));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuZoomWindowNarrow));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenCapture));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenMagnifier));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMirrorScreen));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordSound));
+            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordScreen));
             cmbbWinSystem.ItemsSource = list7;
             cmbbWinSystem.SelectedIndex = 0;
 
             List<string> list8 = new List<string>();
-            list8.Add(Language.GetText(LangKey.MouseSetting_UserConfiguration_MenuProfileCycleUp));
-            list8.Add(Language.GetText(LangKey.MouseSetting_UserConfiguration_MenuProfileCycleDown));
+            list8.Add(LangLibrary.Language.GetText(LangKey.ProfileCycleUp));
+            list8.Add(LangLibrary.Language.GetText(LangKey.ProfileCycleDown));
             cmbbProfileConfig.ItemsSource = list8;
             cmbbProfileConfig.SelectedIndex = 0;
 
@@ -1679,19 +1679,19 @@ namespace MileVo
             // tooltip and the chart series all look columns up by these translated names. Values
             // come from MouseClickCount, so counts survive a language change.
             Global.MouseClickData = new DataTable();
-            Global.MouseClickData.Columns.Add(new DataColumn(Language.GetText(LangKey.Toast_MessageHour), typeof(string)));
-            Global.MouseClickData.Columns.Add(new DataColumn(Language.GetText(LangKey.Toast_MessageHortionalLabel), typeof(string)));
-            Global.MouseClickData.Columns.Add(new DataColumn(Language.GetText(LangKey.Toast_MessageVertical2Column5), typeof(string)));
+            Global.MouseClickData.Columns.Add(new DataColumn(LangLibrary.Language.GetText(LangKey.Hour), typeof(string)));
+            Global.MouseClickData.Columns.Add(new DataColumn(LangLibrary.Language.GetText(LangKey.LeftClickCount), typeof(string)));
+            Global.MouseClickData.Columns.Add(new DataColumn(LangLibrary.Language.GetText(LangKey.RightClickCount), typeof(string)));
             // One row per hour from 0 to 23, in order, so the row index equals the hour.
             for (int i = 0; i < 24; ++i)
             {
                 DataRow dr = Global.MouseClickData.NewRow();
-                dr[Language.GetText(LangKey.Toast_MessageHour)] = i;
-                dr[Language.GetText(LangKey.Toast_MessageHortionalLabel)] = MouseClickCount[i, 0];
-                dr[Language.GetText(LangKey.Toast_MessageVertical2Column5)] = MouseClickCount[i, 1];
+                dr[LangLibrary.Language.GetText(LangKey.Hour)] = i;
+                dr[LangLibrary.Language.GetText(LangKey.LeftClickCount)] = MouseClickCount[i, 0];
+                dr[LangLibrary.Language.GetText(LangKey.RightClickCount)] = MouseClickCount[i, 1];
                 Global.MouseClickData.Rows.Add(dr);
             }
-            DataTableToChart(Global.MouseClickData, ChartHistoryFlow, "", Language.GetText(LangKey.Toast_MessageHortionalLabel), Language.GetText(LangKey.Toast_MessageVertical2Column5));
+            DataTableToChart(Global.MouseClickData, ChartHistoryFlow, "", LangLibrary.Language.GetText(LangKey.LeftClickCount), LangLibrary.Language.GetText(LangKey.RightClickCount));
             // Visibility and button labels follow the current product.
             if (IsDeviceOk)
             {
@@ -1717,13 +1717,13 @@ namespace MileVo
             lvMenu.Focus();
             int selectedIndex = cmbbProfile.SelectedIndex;
             List<ContextMenuParam> contextMenuParams = new List<ContextMenuParam>();
-            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Add, Language.GetText(LangKey.MouseProfile_MenuAdd), selectedIndex, true));
+            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Add, LangLibrary.Language.GetText(LangKey.ProfileNew), selectedIndex, true));
             // Delete is offered only while more than one profile exists.
-            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Delete, Language.GetText(LangKey.MouseProfile_MenuDelete), selectedIndex, Global.obscProfiles.Count > 1));
-            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Rename, Language.GetText(LangKey.MouseProfile_MenuRename), selectedIndex, true));
-            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Copy, Language.GetText(LangKey.MouseProfile_MenuCopy), selectedIndex, true));
-            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Import, Language.GetText(LangKey.MouseProfile_MenuLoadFile), selectedIndex, true));
-            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Export, Language.GetText(LangKey.MouseProfile_MenuExport), selectedIndex, true));
+            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Delete, LangLibrary.Language.GetText(LangKey.Delete), selectedIndex, Global.obscProfiles.Count > 1));
+            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Rename, LangLibrary.Language.GetText(LangKey.Rename), selectedIndex, true));
+            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Copy, LangLibrary.Language.GetText(LangKey.Copy), selectedIndex, true));
+            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Import, LangLibrary.Language.GetText(LangKey.Import), selectedIndex, true));
+            contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Export, LangLibrary.Language.GetText(LangKey.Export), selectedIndex, true));
             // btnWidth is used as the vertical offset, so the menu opens 32 units below the
             // button's top edge.
             int btnWidth = 32;
@@ -1859,7 +1859,7 @@ namespace MileVo
                                 // Button settings come from the source profile. The name gets the
                                 // translated Copy suffix and the ID is the new last index.
                                 newProfile.CopyBtnsParam(Global.obscProfiles[index]);
-                                string curName = string.Format("{0} - {1}", Global.obscProfiles[index].Name, Language.GetText(LangKey.MouseProfile_MenuCopy));
+                                string curName = string.Format("{0} - {1}", Global.obscProfiles[index].Name, LangLibrary.Language.GetText(LangKey.Copy));
                                 newProfile.Name = curName;
                                 newProfile.ID = id;
                                 Global.currentProduct.BackupHarddiskProfile(id, newProfile);
@@ -1882,7 +1882,7 @@ namespace MileVo
                                     // The imported profile's ID is replaced with the new last
                                     // index, and its name gets the translated Load File suffix.
                                     var newProfile = XMLHelper.DecodeXML<ProfileParam>(fileOpen.FileName);
-                                    curName = string.Format("{0} - {1}", newProfile.Name, Language.GetText(LangKey.MouseProfile_MenuLoadFile));
+                                    curName = string.Format("{0} - {1}", newProfile.Name, LangLibrary.Language.GetText(LangKey.Import));
                                     newProfile.Name = curName;
                                     var id = Global.obscProfiles.Count;
                                     newProfile.ID = id;
@@ -2279,12 +2279,12 @@ namespace MileVo
             switch ((FUNCTION_ID)btnParam.FunctionId)
             {
                 case FUNCTION_ID.Off:
-                    labelParam.Content = Language.GetText(LangKey.MouseSetting_MenuDisable);
+                    labelParam.Content = LangLibrary.Language.GetText(LangKey.Disable);
                     break;
                 case FUNCTION_ID.MouseButton:
                     if (btnParam.param[0] == 1)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_Content_LeftButton);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.LeftClick);
                         // A button mapped to left click is marked disabled unless more than one
                         // button maps to left click. The last left-click button therefore cannot
                         // be picked and reassigned.
@@ -2295,29 +2295,29 @@ namespace MileVo
                         labelParam.IsEnabled = true;
                         if (btnParam.param[0] == 2)
                         {
-                            labelParam.Content = Language.GetText(LangKey.MouseSetting_Content_RightButton);
+                            labelParam.Content = LangLibrary.Language.GetText(LangKey.RightClick);
                         }
                         else if (btnParam.param[0] == 3)
                         {
-                            labelParam.Content = Language.GetText(LangKey.MouseSetting_Content_MidButton);
+                            labelParam.Content = LangLibrary.Language.GetText(LangKey.MiddleClick);
                         }
                         else if (btnParam.param[0] == 4)
                         {
-                            labelParam.Content = Language.GetText(LangKey.MouseSetting_Content_BackButton);
+                            labelParam.Content = LangLibrary.Language.GetText(LangKey.Backward);
                         }
                         else if (btnParam.param[0] == 5)
                         {
-                            labelParam.Content = Language.GetText(LangKey.MouseSetting_Content_NextButton);
+                            labelParam.Content = LangLibrary.Language.GetText(LangKey.Forward);
                         }
                         else
                         {
                             // A MouseButton value outside 1 to 5 is shown as Disable.
-                            labelParam.Content = Language.GetText(LangKey.MouseSetting_MenuDisable);
+                            labelParam.Content = LangLibrary.Language.GetText(LangKey.Disable);
                         } 
                     }
                     break;
                 case FUNCTION_ID.DoubleClick:
-                    labelParam.Content = Language.GetText(LangKey.MouseSetting_Content_DoubleClick);
+                    labelParam.Content = LangLibrary.Language.GetText(LangKey.DoubleClick);
                     break;
                 case FUNCTION_ID.CombineKey:
                     // param[4] zero means a preset from the Windows system list, or a single key
@@ -2329,88 +2329,88 @@ namespace MileVo
                         {
                             if (btnParam.param[1] == 6)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseProfile_MenuCopy);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.Copy);
                             }
                             else if (btnParam.param[1] == 27)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuLockComputer);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.LockWindows);
                             }
                             else if (btnParam.param[1] == 25)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchUser);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchUser);
                             }
                             else if (btnParam.param[1] == 17)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStandby);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStandby);
                             }
                             else if (btnParam.param[1] == 4)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMinimizeWindow);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMinimize);
                             }
                             else if (btnParam.param[1] == 28)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuShowWhichPrograms);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuShowWhichPrograms);
                             }
                             else if (btnParam.param[1] == 29)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartScreenKeyboard);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartScreenKeyboard);
                             }
                             else if (btnParam.param[1] == 62)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuOpenTaskManager);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuOpenTaskManager);
                             }
                             else if (btnParam.param[1] == 43)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartWinSystem);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartWinSystem);
                             }
                             else if (btnParam.param[1] == 26)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuZoomWindowNarrow);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuZoomWindowNarrow);
                             }
                         }
                         else if (btnParam.param[0] == 3)
                         {
                             if (btnParam.param[1] == 43)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchFormattingIme);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchFormattingIme);
                             }
                         }
                         else if (btnParam.param[0] == 4)
                         {
                             if (btnParam.param[1] == 61)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchProgram);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchProgram);
                             }
                             else if (btnParam.param[1] == 43)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenMagnifier);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenMagnifier);
                             }
                         }
                         else if (btnParam.param[0] == 8)
                         {
                             if (btnParam.param[1] == 4)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenCapture);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenCapture);
                             }
                             else if (btnParam.param[1] == 7)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMirrorScreen);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMirrorScreen);
                             }
                             else if (btnParam.param[1] == 8)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordSound);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordSound);
                             }
                             else if (btnParam.param[1] == 15)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordScreen);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordScreen);
                             }
                             else if (btnParam.param[1] == 82)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuCloseWindow);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowClose);
                             }
                             else if (btnParam.param[1] == 16)
                             {
-                                labelParam.Content = Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMaximizeWindow);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMaximize);
                             }
                         }
                         else if (btnParam.param[0] == 0)
@@ -2441,31 +2441,31 @@ namespace MileVo
                 case FUNCTION_ID.MediaKeys:
                     if (btnParam.param[1] == (byte)MEDIA_KEY_CODE.VK_MEDIA_NEXT_TRACK)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuToNextTrack);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.Next);
                     }
                     else if (btnParam.param[1] == (byte)MEDIA_KEY_CODE.VK_MEDIA_PREV_TRACK)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuToLastTrack);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.Previous);
                     }
                     else if (btnParam.param[1] == (byte)MEDIA_KEY_CODE.VK_MEDIA_PLAY_PAUSE)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuTogglePlayOrPause);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.PlayPause);
                     }
                     else if (btnParam.param[1] == (byte)MEDIA_KEY_CODE.VK_MEDIA_STOP)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuStopPlay);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.Stop);
                     }
                     else if (btnParam.param[1] == (byte)MEDIA_KEY_CODE.VK_VOLUME_DOWN)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuTurnDownVolume);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.VolumeDown);
                     }
                     else if (btnParam.param[1] == (byte)MEDIA_KEY_CODE.VK_VOLUME_UP)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuTurnUpVolume);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.VolumeUp);
                     }
                     else if (btnParam.param[1] == (byte)MEDIA_KEY_CODE.VK_VOLUME_MUTE)
                     {
-                        labelParam.Content = Language.GetText(LangKey.MouseSetting_MultiMediaPlayer_MenuMute);
+                        labelParam.Content = LangLibrary.Language.GetText(LangKey.Mute);
                     }
                     break;
                 case FUNCTION_ID.program:
@@ -2477,16 +2477,16 @@ namespace MileVo
                     labelParam.Content = btnParam.Context;
                     break;
                 case FUNCTION_ID.ProfileCycleUp:
-                    labelParam.Content = Language.GetText(LangKey.MouseSetting_UserConfiguration_ControlForward);
+                    labelParam.Content = LangLibrary.Language.GetText(LangKey.NextConfiguration);
                     break;
                 case FUNCTION_ID.ProfileCycleDown:
-                    labelParam.Content = Language.GetText(LangKey.MouseSetting_UserConfiguration_ControlBackward);
+                    labelParam.Content = LangLibrary.Language.GetText(LangKey.PreviousConfiguration);
                     break;
                 case FUNCTION_ID.ProfileUp:
-                    labelParam.Content = Language.GetText(LangKey.MouseSetting_UserConfiguration_MenuProfileCycleUp);
+                    labelParam.Content = LangLibrary.Language.GetText(LangKey.ProfileCycleUp);
                     break;
                 case FUNCTION_ID.ProfileDown:
-                    labelParam.Content = Language.GetText(LangKey.MouseSetting_UserConfiguration_MenuProfileCycleDown);
+                    labelParam.Content = LangLibrary.Language.GetText(LangKey.ProfileCycleDown);
                     break;
                 default:
                     break;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
-using BRIVOLOR_Plus.GUI.DialogEditMacro;
 using System.Windows.Forms.DataVisualization.Charting;
 using Forms = System.Windows.Forms;
 

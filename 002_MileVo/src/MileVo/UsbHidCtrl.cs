@@ -503,6 +503,14 @@ namespace MileVo
         }
 
         /// <summary>
+        /// The device path that a WM_DEVICECHANGE message carries.
+        /// </summary>
+        public static unsafe string GetDevPath(DEV_BROADCAST_HANDLE* pdev)
+        {
+            return new string(pdev->dbch_name);
+        }
+
+        /// <summary>
         /// デバイスの登録を解除する
         /// </summary>
         /// <param name="handle">登録しているデバイスのハンドル</param>
