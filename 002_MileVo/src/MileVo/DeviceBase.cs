@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Linq;
 using System.Windows;
 
 namespace MileVo
@@ -17,14 +16,12 @@ namespace MileVo
     /// <summary>
     /// Base of every mouse model. A model names its USB identity, series, name and picture, and
     /// fills buttonLabelParams in InitButtonLabel, which the constructor calls, so the labels exist
-    /// as soon as the model is created. The profiles of a model are kept in a folder of its own
-    /// under the data directory, one file per profile ID, beside an ini with the selected ID.
+    /// as soon as the model is created. The profiles of a model are kept in a folder named after it
+    /// under the data directory.
     /// </summary>
     public class DeviceBase
     {
-        private const string SETTING_FILE = "Profile.ini";
-
-        private string profileDirectory;
+        private ProfileStorage profileStorage;
 
         public List<ButtonLabelParam> buttonLabelParams = new List<ButtonLabelParam>();
 
@@ -61,44 +58,32 @@ namespace MileVo
 
         public void CreateDataDirectory(string dataDirectory)
         {
-            profileDirectory = Path.Combine(dataDirectory, ProductName);
-            Directory.CreateDirectory(profileDirectory);
+            profileStorage = new ProfileStorage(Path.Combine(dataDirectory, ProductName));
         }
 
-        /// <summary>
-        /// The stored profiles in ID order; empty when none was stored yet.
-        /// </summary>
         public void GetHardDiskProfile(out ObservableCollection<ProfileParam> profiles)
         {
-            var stored = Directory.GetFiles(profileDirectory, $"*.{ProfileParam.FILE_EXT}").Select(file => XMLHelper.DecodeXML<ProfileParam>(file));
-            profiles = new ObservableCollection<ProfileParam>(stored.OrderBy(profile => profile.ID));
+            profiles = profileStorage.Load();
         }
 
         public int GetSelectedProfileId()
         {
-            int id;
-            int.TryParse(new CIniFileHandler(Path.Combine(profileDirectory, SETTING_FILE)).GetValue("Profile", "Selected", "0"), out id);
-            return id;
+            return profileStorage.SelectedId;
         }
 
         public void ProfileSelectedChanged(int index)
         {
-            new CIniFileHandler(Path.Combine(profileDirectory, SETTING_FILE)).SetValue("Profile", "Selected", index.ToString());
+            profileStorage.SelectedId = index;
         }
 
         public void BackupHarddiskProfile(int id, ProfileParam profile)
         {
-            XMLHelper.SaveObjAsXml(profile, GetProfilePath(id));
+            profileStorage.Save(id, profile);
         }
 
         public void DeleteHarddiskProfile(int id)
         {
-            File.Delete(GetProfilePath(id));
-        }
-
-        private string GetProfilePath(int id)
-        {
-            return Path.Combine(profileDirectory, $"{id}.{ProfileParam.FILE_EXT}");
+            profileStorage.Delete(id);
         }
     }
 

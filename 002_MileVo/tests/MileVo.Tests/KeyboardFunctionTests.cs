@@ -1,0 +1,22 @@
+using System.Windows.Forms;
+using Xunit;
+
+namespace MileVo.Tests
+{
+    public class KeyboardFunctionTests
+    {
+        private static string Label(Keys key)
+        {
+            int usageId = 0;
+            KeysOperator.ASCallToUsageId(key, ref usageId);
+            return KeysOperator.GetKeyString((byte)usageId);
+        }
+
+        [Fact]
+        public void ARecordedLetterAndModifierGetTheirNames()
+        {
+            Assert.Equal("A", Label(Keys.A));
+            Assert.Equal("Left Ctrl", Label(Keys.LControlKey));
+        }
+    }
+}
