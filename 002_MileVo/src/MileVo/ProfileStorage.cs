@@ -13,11 +13,13 @@ namespace MileVo
         private const string SETTING_FILE = "Profile.ini";
 
         private readonly string directory;
+        private readonly CIniFileHandler settings;
 
         public ProfileStorage(string directory)
         {
             this.directory = directory;
             Directory.CreateDirectory(directory);
+            settings = new CIniFileHandler(Path.Combine(directory, SETTING_FILE));
         }
 
         /// <summary>
@@ -28,12 +30,12 @@ namespace MileVo
             get
             {
                 int id;
-                int.TryParse(new CIniFileHandler(Path.Combine(directory, SETTING_FILE)).GetValue("Profile", "Selected", "0"), out id);
+                int.TryParse(settings.GetValue("Profile", "Selected", "0"), out id);
                 return id;
             }
             set
             {
-                new CIniFileHandler(Path.Combine(directory, SETTING_FILE)).SetValue("Profile", "Selected", value.ToString());
+                settings.SetValue("Profile", "Selected", value.ToString());
             }
         }
 
