@@ -145,20 +145,6 @@ namespace LangLibrary
         BOTTOM_RIGHT,
         LEFT,
         Toast_MessageCloseMouse,
-        Toast_MessageProductName,
-        MouseSetting_WinSystemFunction_MenuSwitchUser,
-        MouseSetting_WinSystemFunction_MenuStandby,
-        MouseSetting_WinSystemFunction_MenuSwitchProgram,
-        MouseSetting_WinSystemFunction_MenuShowWhichPrograms,
-        MouseSetting_WinSystemFunction_MenuStartScreenKeyboard,
-        MouseSetting_WinSystemFunction_MenuOpenTaskManager,
-        MouseSetting_WinSystemFunction_MenuStartWinSystem,
-        MouseSetting_WinSystemFunction_MenuSwitchFormattingIme,
-        MouseSetting_WinSystemFunction_MenuZoomWindowNarrow,
-        MouseSetting_WinSystemFunction_MenuScreenCapture,
-        MouseSetting_WinSystemFunction_MenuScreenMagnifier,
-        MouseSetting_WinSystemFunction_MenuMirrorScreen,
-        MouseSetting_WinSystemFunction_MenuRecordSound,
-        MouseSetting_WinSystemFunction_MenuRecordScreen
+        Toast_MessageProductName
     }
 }

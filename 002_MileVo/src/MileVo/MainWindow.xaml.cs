@@ -1645,24 +1645,24 @@ namespace MileVo
             // Item order must match the idx2 branches in btnApply.
             List<string> list7 = new List<string>();
             list7.Add(LangLibrary.Language.GetText(LangKey.Copy));
-            list7.Add(LangLibrary.Language.GetText(LangKey.LockWindows));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchUser));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStandby));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchProgram));
+            list7.Add(LangLibrary.Language.GetText(LangKey.Cut));
+            list7.Add(LangLibrary.Language.GetText(LangKey.Paste));
+            list7.Add(LangLibrary.Language.GetText(LangKey.New));
             list7.Add(LangLibrary.Language.GetText(LangKey.WindowClose));
             list7.Add(LangLibrary.Language.GetText(LangKey.WindowMaximize));
             list7.Add(LangLibrary.Language.GetText(LangKey.WindowMinimize));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuShowWhichPrograms));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartScreenKeyboard));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuOpenTaskManager));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartWinSystem));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchFormattingIme));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuZoomWindowNarrow));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenCapture));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenMagnifier));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMirrorScreen));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordSound));
-            list7.Add(LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordScreen));
+            list7.Add(LangLibrary.Language.GetText(LangKey.SelectAll));
+            list7.Add(LangLibrary.Language.GetText(LangKey.Recover));
+            list7.Add(LangLibrary.Language.GetText(LangKey.Unmake));
+            list7.Add(LangLibrary.Language.GetText(LangKey.Refresh));
+            list7.Add(LangLibrary.Language.GetText(LangKey.SwitchToRightPage));
+            list7.Add(LangLibrary.Language.GetText(LangKey.SwitchToLeftPage));
+            list7.Add(LangLibrary.Language.GetText(LangKey.CloseCurrentPage));
+            list7.Add(LangLibrary.Language.GetText(LangKey.WindowsNotificationCentre));
+            list7.Add(LangLibrary.Language.GetText(LangKey.OpenTaskView));
+            list7.Add(LangLibrary.Language.GetText(LangKey.ShowDesktop));
+            list7.Add(LangLibrary.Language.GetText(LangKey.ResourceManager));
+            list7.Add(LangLibrary.Language.GetText(LangKey.LockWindows));
             cmbbWinSystem.ItemsSource = list7;
             cmbbWinSystem.SelectedIndex = 0;
 
@@ -2078,12 +2078,9 @@ namespace MileVo
                 //Windows系统功能
                 case FUNCTION_MENU.WinSystemFunction:
                     /*第0個部分放第幾個修飾鍵:b'1 = Ctrl，2 = Shift，3 = Ctrl + Shift，4 = Alt，5 = Ctrl + Alt，6 = Ctrl + Alt + Shift，7 = Alt + Shift，8 = Win
-                    第1個部分放功能鍵:
-                    1 = Enter，
-                    41 = 左方向鍵，12 = 右方向鍵，26 = 減號，29 = 加號
-                    51 = ←，
-                    52 = →，27 = ↓，25 = ↑
-                    6 = F1，27 = F2，25 = F3，8 = F4，4 = F5，61 = F6，82 = F7，16 = F8，43 = F9，28 = F10，29 = F11，62 = F12*/
+                    第1個部分放功能鍵的HID鍵碼（與KeysOperator.GetKeyString相同）:
+                    4 = A，6 = C，7 = D，8 = E，15 = L，16 = M，17 = N，25 = V，26 = W，27 = X，28 = Y，29 = Z，
+                    43 = Tab，61 = F4，62 = F5，82 = ↑*/
                     newParam.param = new byte[5];
                     newParam.FunctionId = (int)FUNCTION_ID.CombineKey;
                     // Each entry of cmbbWinSystem stores a fixed pair in param[0] and param[1],
@@ -2092,115 +2089,115 @@ namespace MileVo
                     // LanguageChanged must follow these branches. Entries may share param[1] when
                     // param[0] differs.
                     var idx2 = cmbbWinSystem.SelectedIndex;
-                    //桌面显示：Ctrl+Win+D
+                    //复制：Ctrl+C
                     if (idx2 == 0)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 6;
                     }
-                    //锁定计算机：win+L
+                    //剪切：Ctrl+X
                     else if (1 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 27;
                     }
-                    //切换用户：win+L
+                    //粘贴：Ctrl+V
                     else if (2 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 25;
                     }
-                    //睡眠待机：Fn+F1
+                    //新建：Ctrl+N
                     else if (3 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 17;
                     }
-                    //切换程序：Ctrl+Alt+Tab
+                    //关闭窗口：Alt+F4
                     else if (4 == idx2)
                     {
                         newParam.param[0] = 4;
                         newParam.param[1] = 61;
                     }
-                    //关闭窗口：Ctrl+W
+                    //最大化窗口：Win+↑
                     else if (5 == idx2)
                     {
                         newParam.param[0] = 8;
                         newParam.param[1] = 82;
                     }
-                    //最大化窗口：Win+D
+                    //最小化窗口：Win+M
                     else if (6 == idx2)
                     {
                         newParam.param[0] = 8;
                         newParam.param[1] = 16;
                     }
-                    //最小化窗口：Win+↓
+                    //全选：Ctrl+A
                     else if (7 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 4;
                     }
-                    //显示哪些程序及用法：Win+F1
+                    //恢复：Ctrl+Y
                     else if (8 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 28;
                     }
-                    //开始屏幕键盘：Win+F2
+                    //撤销：Ctrl+Z
                     else if (9 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 29;
                     }
-                    //打开任务管理器：Ctrl+Shift+Esc
+                    //刷新：Ctrl+F5
                     else if (10 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 62;
                     }
-                    //启动Win系统：Win+D
+                    //切换到右侧页面：Ctrl+Tab
                     else if (11 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 43;
                     }
-                    //转换输入法全/半角：Ctrl+Space
+                    //切换到左侧页面：Ctrl+Shift+Tab
                     else if (12 == idx2)
                     {
                         newParam.param[0] = 3;
                         newParam.param[1] = 43;
                     }
-                    //Windows缩小窗口：Ctrl+-
+                    //关闭当前页面：Ctrl+W
                     else if (13 == idx2)
                     {
                         newParam.param[0] = 1;
                         newParam.param[1] = 26;
                     }
-                    //屏幕截屏：win+Alt+PrntScrn
+                    //Windows通知中心：Win+A
                     else if (14 == idx2)
                     {
                         newParam.param[0] = 8;
                         newParam.param[1] = 4;
                     }
-                    //屏幕放大镜：win+Esc
+                    //任务视图：Alt+Tab
                     else if (15 == idx2)
                     {
                         newParam.param[0] = 4;
                         newParam.param[1] = 43;
                     }
-                    //镜像屏幕：win+P
+                    //显示桌面：Win+D
                     else if (16 == idx2)
                     {
                         newParam.param[0] = 8;
                         newParam.param[1] = 7;
                     }
-                    //录制声音：win+alt+R
+                    //资源管理器：Win+E
                     else if (17 == idx2)
                     {
                         newParam.param[0] = 8;
                         newParam.param[1] = 8;
                     }
-                    //录制屏幕及声音：win+alt+G
+                    //锁定计算机：Win+L
                     else if (18 == idx2)
                     {
                         newParam.param[0] = 8;
@@ -2333,84 +2330,84 @@ namespace MileVo
                             }
                             else if (btnParam.param[1] == 27)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.LockWindows);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.Cut);
                             }
                             else if (btnParam.param[1] == 25)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchUser);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.Paste);
                             }
                             else if (btnParam.param[1] == 17)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStandby);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.New);
                             }
                             else if (btnParam.param[1] == 4)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMinimize);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.SelectAll);
                             }
                             else if (btnParam.param[1] == 28)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuShowWhichPrograms);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.Recover);
                             }
                             else if (btnParam.param[1] == 29)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartScreenKeyboard);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.Unmake);
                             }
                             else if (btnParam.param[1] == 62)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuOpenTaskManager);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.Refresh);
                             }
                             else if (btnParam.param[1] == 43)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuStartWinSystem);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.SwitchToRightPage);
                             }
                             else if (btnParam.param[1] == 26)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuZoomWindowNarrow);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.CloseCurrentPage);
                             }
                         }
                         else if (btnParam.param[0] == 3)
                         {
                             if (btnParam.param[1] == 43)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchFormattingIme);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.SwitchToLeftPage);
                             }
                         }
                         else if (btnParam.param[0] == 4)
                         {
                             if (btnParam.param[1] == 61)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuSwitchProgram);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowClose);
                             }
                             else if (btnParam.param[1] == 43)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenMagnifier);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.OpenTaskView);
                             }
                         }
                         else if (btnParam.param[0] == 8)
                         {
                             if (btnParam.param[1] == 4)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuScreenCapture);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowsNotificationCentre);
                             }
                             else if (btnParam.param[1] == 7)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuMirrorScreen);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.ShowDesktop);
                             }
                             else if (btnParam.param[1] == 8)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordSound);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.ResourceManager);
                             }
                             else if (btnParam.param[1] == 15)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.MouseSetting_WinSystemFunction_MenuRecordScreen);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.LockWindows);
                             }
                             else if (btnParam.param[1] == 82)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowClose);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMaximize);
                             }
                             else if (btnParam.param[1] == 16)
                             {
-                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMaximize);
+                                labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMinimize);
                             }
                         }
                         else if (btnParam.param[0] == 0)
