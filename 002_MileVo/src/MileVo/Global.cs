@@ -418,13 +418,14 @@ namespace MileVo
 
                     ObservableCollection<ProfileParam> _obsc;
                     currentProduct.GetHardDiskProfile(out _obsc);
-                    // A device with no stored profiles gets one default profile with ID 0, so the
-                    // list is never empty.
+                    // A device with no stored profiles gets one default profile with ID 0, stored
+                    // at once, so the list is never empty and the stored IDs stay 0 … n-1.
                     if (_obsc.Count == 0)
                     {
                         ProfileParam profile = new ProfileParam(0);
                         profile.SetDefaultParam();
                         _obsc.Add(profile);
+                        currentProduct.BackupHarddiskProfile(0, profile);
                     }
 
                     // Clone leaves obscProfiles sharing no objects with the collection the device
@@ -561,6 +562,7 @@ namespace MileVo
                 ProfileParam profile = new ProfileParam(0);
                 profile.SetDefaultParam();
                 _obsc.Add(profile);
+                Global.currentProduct.BackupHarddiskProfile(0, profile);
             }
 
             obscProfiles = Clone(_obsc);  // 不可直接赋值
