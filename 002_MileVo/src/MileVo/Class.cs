@@ -267,11 +267,11 @@ namespace MileVo
         }
 
         /// <summary>
-        /// Context must be non-null. CompareTo is culture-sensitive.
+        /// A null Context equals only a null one. The comparison is culture-sensitive.
         /// </summary>
         public bool CompareContex(string _context)
         {
-            return Context.CompareTo(_context) == 0;
+            return string.Compare(Context, _context) == 0;
         }
 
 

@@ -115,6 +115,13 @@ namespace MileVo.Tests
             ProfileButtonParam text = new ProfileButtonParam(1, (byte)FUNCTION_ID.text, new byte[5]) { Context = "hello" };
             Assert.True(text.CompareContex("hello"));
             Assert.False(text.CompareContex("hello!"));
+
+            // A default button has no Context; applying the function it already has is no change.
+            ProfileParam profile = new ProfileParam(0);
+            profile.SetDefaultParam();
+            ProfileButtonParam same = new ProfileButtonParam(1, (byte)FUNCTION_ID.MouseButton, profile.buttonsParam[0].param);
+            Assert.True(same.Compare(profile.buttonsParam[0]));
+            Assert.True(same.CompareContex(profile.buttonsParam[0].Context));
         }
 
         [Fact]
