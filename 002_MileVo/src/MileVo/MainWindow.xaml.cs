@@ -176,6 +176,11 @@ namespace MileVo
             cmbbProfile.SelectionChanged += cmbbProfile_SelectionChanged;
             rawInputKbdMessage += RawInputProc;
 
+            Global.FloatAlarm = new WndFloatAlarm(this);
+            Global.FloatAlarm.Show();
+            Global.FloatAlarm.SetPosition(Global.AlarmPosition);
+            Global.FloatAlarm.SetVisible(Global.IsFloatAlarmOn);
+
             // NeedAssign hides the main window while SettingWindow assigns the device. CheckResult
             // then becomes MultyDevice so the user is not asked again.
             if (CheckResult == CHECK_RESULT.NeedAssign)
@@ -190,10 +195,6 @@ namespace MileVo
             // so the timer stays alive.
             _reminderTimer = new Timer(TimerUp, null, 1000, 1000); // Timer开启
             HighPrecisionTimer.GetCurrentTime(ref _reminderTimeStart);
-            Global.FloatAlarm = new WndFloatAlarm(this);
-            Global.FloatAlarm.Show();
-            Global.FloatAlarm.SetPosition(Global.AlarmPosition);
-            Global.FloatAlarm.SetVisible(Global.IsFloatAlarmOn);
         }
 
         private void MainWindow_Unloaded(object sender, RoutedEventArgs e)
@@ -255,13 +256,13 @@ namespace MileVo
 
         /// <summary>
         /// Runs on a thread-pool thread once a second. The timed reminder counts only while a
-        /// device is ready, bit 0 of ReminderFlag is set and the interval is above zero. In every
-        /// other case the start time is reset, so turning the reminder on starts a full interval
-        /// from that moment.
+        /// device is ready or a model sharing its USB identity is assigned, bit 0 of ReminderFlag
+        /// is set and the interval is above zero. In every other case the start time is reset, so
+        /// turning the reminder on starts a full interval from that moment.
         /// </summary>
         private void TimerUp(Object state)
         {
-            if (CheckResult == CHECK_RESULT.DeviceReady)
+            if (CheckResult == CHECK_RESULT.DeviceReady || CheckResult == CHECK_RESULT.MultyDevice)
             {
                 if ((Global.ReminderFlag & 0x01) == 0x01 && Global.ReminderInterVal > 0)
                 {
