@@ -1154,17 +1154,8 @@ namespace MileVo
                             // The IDs are read from the device path. The USB form is tried first,
                             // and a zero result falls back to the Bluetooth form; this is done
                             // separately for VID and PID.
-                            string devName = UsbHidCtrl.GetDevPath(pdev);
-                            uint vid = UsbHidCtrl.GetUSBVid(devName);
-                            if (vid == 0)
-                            {
-                                vid = UsbHidCtrl.GetBTVid(devName);
-                            }
-                            uint pid = UsbHidCtrl.GetUSBPid(devName);
-                            if (pid == 0)
-                            {
-                                pid = UsbHidCtrl.GetBTPid(devName);
-                            }
+                            uint vid, pid;
+                            UsbHidCtrl.GetVidPid(UsbHidCtrl.GetDevPath(pdev), out vid, out pid);
                             // VID goes in the high 16 bits and PID in the low 16, the same packing
                             // as the entries of Global.allSupportVidPid. For example, VID 0x1234
                             // and PID 0x0001 give 0x12340001. Devices not in that set are ignored.

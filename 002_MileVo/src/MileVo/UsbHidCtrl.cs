@@ -511,6 +511,24 @@ namespace MileVo
         }
 
         /// <summary>
+        /// VID and PID from a device path: the USB form first, the Bluetooth form where that gives
+        /// 0, separately for each.
+        /// </summary>
+        public static void GetVidPid(string path, out uint vid, out uint pid)
+        {
+            vid = GetUSBVid(path);
+            if (vid == 0)
+            {
+                vid = GetBTVid(path);
+            }
+            pid = GetUSBPid(path);
+            if (pid == 0)
+            {
+                pid = GetBTPid(path);
+            }
+        }
+
+        /// <summary>
         /// デバイスの登録を解除する
         /// </summary>
         /// <param name="handle">登録しているデバイスのハンドル</param>

@@ -26,19 +26,9 @@ namespace MileVo
             {
                 for (uint member = 0; UsbHidCtrl.SetupDiEnumDeviceInterfaces(deviceInfoSet, IntPtr.Zero, ref hidGuid, member, ref interfaceData); member++)
                 {
-                    // The same form as WndProc: the USB form of the path first, the Bluetooth
-                    // form where that gives 0.
-                    string path = GetDevicePath(deviceInfoSet, ref interfaceData);
-                    uint vid = UsbHidCtrl.GetUSBVid(path);
-                    if (vid == 0)
-                    {
-                        vid = UsbHidCtrl.GetBTVid(path);
-                    }
-                    uint pid = UsbHidCtrl.GetUSBPid(path);
-                    if (pid == 0)
-                    {
-                        pid = UsbHidCtrl.GetBTPid(path);
-                    }
+                    // Read the same way as in WndProc.
+                    uint vid, pid;
+                    UsbHidCtrl.GetVidPid(GetDevicePath(deviceInfoSet, ref interfaceData), out vid, out pid);
                     // A mouse shows several HID interfaces with one VID/PID.
                     uint vidPid = (vid << 16) | pid;
                     int index = Global.allSupportVidPid.IndexOf(vidPid);
