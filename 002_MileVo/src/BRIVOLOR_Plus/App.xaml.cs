@@ -50,11 +50,11 @@ namespace BRIVOLOR_Plus
                 e.Handled = true;
                 Global.SaveLogFile(e.Exception, Global.ExceptionType.DispatcherUnhandledException);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // If logging itself fails, the failure is rethrown later on the UI thread rather
-                // than lost here.
-                this.Dispatcher.BeginInvoke((Action)(() => { throw ex; }));
+                // A failure to log is not rethrown: it would come back to this handler, fail to
+                // log again and repeat without end. SaveLogFile has already sent the exception to
+                // the debugger output.
             }
         }
 
@@ -80,9 +80,10 @@ namespace BRIVOLOR_Plus
                 e.SetObserved();
                 Global.SaveLogFile(e.Exception, Global.ExceptionType.UnobservedTaskException);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                // Not rethrown: on the finalizer thread that would end the process, although the
+                // exception is marked observed.
             }
         }
 

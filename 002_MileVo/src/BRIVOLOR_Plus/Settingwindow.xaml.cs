@@ -57,8 +57,8 @@ namespace BRIVOLOR_Plus
             }
 
             this.ShowInTaskbar = false;
-            // When there is no owner, there is no owner window to centre on.
-            this.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            // When there is no owner, there is no owner window to centre on, so the screen is used.
+            this.WindowStartupLocation = _mainWindow == null ? WindowStartupLocation.CenterScreen : WindowStartupLocation.CenterOwner;
 
             lbVersion.Content = $"{Global.SwVersion}";
 
@@ -77,7 +77,9 @@ namespace BRIVOLOR_Plus
             // match its index there. SelectionChanged maps the index back the same way.
             cmbbLanguage.SelectedIndex = (int)LangLibrary.Language.LangId;
 
-            int bootMode = RawInputHook.GetAutoLanchMode(System.Runtime.InteropServices.Marshal.StringToHGlobalUni("BRIVOLORPlus"));
+            IntPtr appName = System.Runtime.InteropServices.Marshal.StringToHGlobalUni("BRIVOLORPlus");
+            int bootMode = RawInputHook.GetAutoLanchMode(appName);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(appName);
             // Modes 1 and 2 both count as auto-run. Any other value leaves the box unchecked,
             // which is its default.
             switch (bootMode)
@@ -264,16 +266,18 @@ namespace BRIVOLOR_Plus
                 // Programmatic changes to IsChecked are ignored.
                 if (checkBox.IsFocused)
                 {
+                    IntPtr appName = System.Runtime.InteropServices.Marshal.StringToHGlobalUni("BRIVOLORPlus");
+                    IntPtr appPath = System.Runtime.InteropServices.Marshal.StringToHGlobalUni(Global.AppPath);
                     if (checkBox.IsChecked == true)
                     {
-                        RawInputHook.SetAutoLanchMode(1, System.Runtime.InteropServices.Marshal.StringToHGlobalUni("BRIVOLORPlus"),
-                                         System.Runtime.InteropServices.Marshal.StringToHGlobalUni(Global.AppPath));
+                        RawInputHook.SetAutoLanchMode(1, appName, appPath);
                     }
                     else
                     {
-                        RawInputHook.SetAutoLanchMode(0, System.Runtime.InteropServices.Marshal.StringToHGlobalUni("BRIVOLORPlus"),
-                                   System.Runtime.InteropServices.Marshal.StringToHGlobalUni(Global.AppPath));
+                        RawInputHook.SetAutoLanchMode(0, appName, appPath);
                     }
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(appName);
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(appPath);
                 }
             }
         }

@@ -1,6 +1,7 @@
 using LangLibrary;
 using MileVo;
 using System;
+using System.Globalization;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -32,7 +33,10 @@ namespace BRIVOLOR_Plus
             {
                 if (y.LeftButton == MouseButtonState.Pressed)
                 {
+                    // DragMove returns once the button is released and takes that release, so
+                    // the position is saved here.
                     DragMove();
+                    SavePosition();
                 }
                 else if(y.RightButton == MouseButtonState.Pressed)
                 {
@@ -54,14 +58,18 @@ namespace BRIVOLOR_Plus
                 }
             };
 
-            // Saves the position to the ini and to Global.AlarmPosition after a left-button
-            // release, so it can be restored at the next start.
-            this.MouseLeftButtonUp += (x, y) =>
-            {
-                string strPos = string.Format("{0},{1}", this.Left, this.Top);
-                Global.Ini.SetValue("System", "FloatAlarmPosition", strPos);
-                Global.AlarmPosition = new Point(Left, Top);
-            };
+            this.MouseLeftButtonUp += (x, y) => SavePosition();
+        }
+
+        /// <summary>
+        /// Saves the position to the ini, with a dot as the decimal separator whatever the
+        /// locale, and to Global.AlarmPosition, so it can be restored at the next start.
+        /// </summary>
+        private void SavePosition()
+        {
+            string strPos = string.Format(CultureInfo.InvariantCulture, "{0},{1}", this.Left, this.Top);
+            Global.Ini.SetValue("System", "FloatAlarmPosition", strPos);
+            Global.AlarmPosition = new Point(Left, Top);
         }
 
         private void WndFloatAlarm_Unloaded(object sender, RoutedEventArgs e)

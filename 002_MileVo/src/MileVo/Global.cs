@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Windows;
@@ -126,7 +127,8 @@ namespace MileVo
             IsFloatAlarmOn = ReadSetting("FloatAlarm", 0) == 1;
             string[] position = Ini.GetValue("System", "FloatAlarmPosition", "").Split(',');
             double x, y;
-            if (position.Length == 2 && double.TryParse(position[0], out x) && double.TryParse(position[1], out y))
+            if (position.Length == 2 && double.TryParse(position[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                && double.TryParse(position[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
             {
                 AlarmPosition = new Point(x, y);
             }
@@ -771,7 +773,12 @@ namespace MileVo
         public static Queue<DEVICE_CHANGE_PARAM> queueDevChangedParam = new Queue<DEVICE_CHANGE_PARAM>();
         public delegate void DeviceChangedEvent();
         public static DeviceChangedEvent DeviceChanged;
+        /// <summary>
+        /// Set while a thread merges the queued messages, until its DeviceChanged has returned, so
+        /// one thread at a time handles the queue.
+        /// </summary>
         private static Boolean deviceChanging = false;
+        private static readonly object queueLock = new object();
         //异步操作进度变化响应  
         private static void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
@@ -786,7 +793,9 @@ namespace MileVo
             {
                 // Each pass merges entries with the same change type, VID and PID (type is
                 // ignored), then drops one. The loop runs until the queue is empty, so a burst of
-                // messages ends in a single DeviceChanged.
+                // messages ends in a single DeviceChanged. The lock keeps the window's Enqueue out
+                // while the queue is read and replaced.
+                lock (queueLock)
                 while (queueDevChangedParam.Count > 0)
                 {
                     List<DEVICE_CHANGE_PARAM> queueTemp = new List<DEVICE_CHANGE_PARAM>();
@@ -819,12 +828,11 @@ namespace MileVo
                     if ( DeviceChanged != null )
                         DeviceChanged();
                 }));
-
+                deviceChanging = false;
             }));
             thr.SetApartmentState(ApartmentState.STA);
             thr.IsBackground = true;
             thr.Start();
-            deviceChanging = false;
         }
         //异步结束后的处理  
         private static void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -924,12 +932,14 @@ namespace MileVo
         /// </summary>
         public static void WaitForDeviceArrival(MainWindow win, uint vid, uint pid, int type = 0)
         {
-            queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((0), vid, pid, (type)));
+            lock (queueLock)
+                queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((0), vid, pid, (type)));
         }
 
         public static void WaitForDeviceRemove(MainWindow win, uint vid, uint pid, int type = 0)
         {
-            queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((1), vid, pid, (type)));
+            lock (queueLock)
+                queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((1), vid, pid, (type)));
         }
 
         #endregion
@@ -955,32 +965,33 @@ namespace MileVo
                 return;
             DateTime now = DateTime.Now;
             string sPath = string.Format(@"{0}\{1}.txt", LogDirectory, now.ToString("yyyyMMdd_HHmmss"));
-            FileStream fs = new FileStream(sPath, FileMode.Create);
-            UTF8Encoding utf8Enc = new UTF8Encoding();
-
-            Action<string, bool> write = (string src, bool indent) =>
+            using (FileStream fs = new FileStream(sPath, FileMode.Create))
             {
-                if (indent)
-                    src = Regex.Replace(src, "^", "    ");
-                byte[] bytes = utf8Enc.GetBytes(src);
-                string rn = "\r\n";
-                fs.Write(bytes, 0, bytes.Length);
-                bytes = utf8Enc.GetBytes(rn);  //回车换行符
-                fs.Write(bytes, 0, bytes.Length);
-            };
+                UTF8Encoding utf8Enc = new UTF8Encoding();
 
-            write("错误信息:", false);
-            write(e.Message, true);
-            write("调用堆栈:", false);
-            write(e.StackTrace, true);
-            if (e.InnerException != null)
-            {
-                write("内部错误信息:", false);
-                write(e.InnerException.Message, true);
-                write("内部错误调用堆栈:", false);
-                write(e.InnerException.StackTrace, true);
+                Action<string, bool> write = (string src, bool indent) =>
+                {
+                    if (indent)
+                        src = Regex.Replace(src ?? "", "^", "    ");
+                    byte[] bytes = utf8Enc.GetBytes(src);
+                    string rn = "\r\n";
+                    fs.Write(bytes, 0, bytes.Length);
+                    bytes = utf8Enc.GetBytes(rn);  //回车换行符
+                    fs.Write(bytes, 0, bytes.Length);
+                };
+
+                write("错误信息:", false);
+                write(e.Message, true);
+                write("调用堆栈:", false);
+                write(e.StackTrace, true);
+                if (e.InnerException != null)
+                {
+                    write("内部错误信息:", false);
+                    write(e.InnerException.Message, true);
+                    write("内部错误调用堆栈:", false);
+                    write(e.InnerException.StackTrace, true);
+                }
             }
-            fs.Close();
         }
 
         #endregion

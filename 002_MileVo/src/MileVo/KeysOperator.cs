@@ -288,6 +288,7 @@ namespace MileVo
                     usageId = 0x39;
                     break;
                 case Keys.Clear:
+                    ret = USAGE_PAGE_KEY;
                     usageId = 0x53;//NumLock
                     break;
                 case Keys.D:
@@ -778,11 +779,11 @@ namespace MileVo
                     break;
                 case Keys.XButton1:
                     ret = USAGE_PAGE_BTN;
-                    usageId = 0x01;
+                    usageId = 0x04;
                     break;
                 case Keys.XButton2:
                     ret = USAGE_PAGE_BTN;
-                    usageId = 0x03;
+                    usageId = 0x05;
                     break;
                 case Keys.Y:
                     ret = USAGE_PAGE_KEY;

@@ -748,7 +748,7 @@ namespace MileVo
                 string left = Global.MouseClickData.Rows[index][LangLibrary.Language.GetText(LangKey.LeftClickCount)].ToString();
                 string right = Global.MouseClickData.Rows[index][LangLibrary.Language.GetText(LangKey.RightClickCount)].ToString();
                 string toolTip = string.Format("{0}：{1:D2}:00\r\n{2}：{3}\r\n{4}：{5}", 
-                                                    LangLibrary.Language.GetText(LangKey.Hour), hour, 
+                                                    LangLibrary.Language.GetText(LangKey.Hour), int.Parse(hour), 
                                                     LangLibrary.Language.GetText(LangKey.LeftClickCount), left,
                                                     LangLibrary.Language.GetText(LangKey.RightClickCount), right);
                 popTxt.Text = toolTip;
@@ -1725,7 +1725,11 @@ namespace MileVo
             // PointToScreen gives device pixels, and dividing by DPI/96 converts back to WPF
             // units. At 144 DPI a screen point (300, 450) becomes (200, 300). The X DPI is used
             // for both axes.
-            var dpiX = System.Drawing.Graphics.FromHwnd(IntPtr.Zero).DpiX; // default = 96
+            float dpiX;
+            using (var screen = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
+            {
+                dpiX = screen.DpiX; // default = 96
+            }
             popPoint.X = popPoint.X * 96 / dpiX;
             popPoint.Y = popPoint.Y * 96 / dpiX;
             ContextMenuDlg contextMenuTest = new ContextMenuDlg(popPoint, contextMenuParams, button, contextMenuWidth) { ShowInTaskbar = false, Owner = this, contextParam = button };

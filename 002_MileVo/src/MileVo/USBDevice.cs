@@ -78,7 +78,7 @@ namespace MileVo
         public struct HIDD_ATTRIBUTES
         {
             [FieldOffset(0)]
-            public UInt64 Size;
+            public UInt32 Size;
 
             [FieldOffset(4)]
             public ushort VendorID;
@@ -137,7 +137,7 @@ namespace MileVo
 
         //wrapper function for RegisterDeviceNotification. 
         //calls user32.dll RegisterDeviceNotification.
-        public static void RegisterDevNotification(IntPtr handle, Guid guid)
+        public static IntPtr RegisterDevNotification(IntPtr handle, Guid guid)
         {
             USBDevice.DEV_BROADCAST_HANDLE usbHandle = new USBDevice.DEV_BROADCAST_HANDLE();
             usbHandle.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
@@ -150,8 +150,11 @@ namespace MileVo
             Marshal.StructureToPtr(usbHandle, buffer, true);
             // Flags 0 means handle is a window handle. That window then receives WM_DEVICECHANGE,
             // with wParam holding one of the DBT_ codes above, for interfaces of the class given
-            // in guid.
-            RegisterDeviceNotification(handle, buffer, 0).Equals(null);
+            // in guid. The filter is read during the call only; the returned handle is what
+            // UnregisterDevNotification takes.
+            IntPtr notification = RegisterDeviceNotification(handle, buffer, 0);
+            Marshal.FreeHGlobal(buffer);
+            return notification;
         }
         //wrapper function for UnregisterDeviceNotification.        
         //calls user32.dll UnregisterDeviceNotification.
@@ -173,7 +176,7 @@ namespace MileVo
             {
                 returnHandle = CreateFile(lpFileName, GENERIC_READ | GENERIC_WRITE, FILE_SHARE_READ | FILE_SHARE_WRITE, 0, OPEN_EXISTING, 0, 0);
                 // Logged only on the retry path, and the handle shown here can still be -1.
-                Global.DebugString(string.Format("*** Retry CreateFile, handle={0} ,last error={1} ,path={2}", returnHandle, GetLastError(), lpFileName));
+                Global.DebugString(string.Format("*** Retry CreateFile, handle={0} ,last error={1} ,path={2}", returnHandle, Marshal.GetLastWin32Error(), lpFileName));
             }
             return returnHandle;
         }

@@ -188,11 +188,12 @@ namespace MileVo
         public static extern bool SetupDiGetDeviceProperty(
             IntPtr DeviceInfoSet,
             ref SP_DEVINFO_DATA DeviceInfoData,
-            int Property,
+            IntPtr PropertyKey,
             ref int PropertyRegDataType,
             IntPtr PropertyBuffer,
             int PropertyBufferSize,
-            ref int RequiredSize
+            ref int RequiredSize,
+            UInt32 Flags
         );
 
         /// <summary>
@@ -234,7 +235,7 @@ namespace MileVo
         public struct HIDD_ATTRIBUTES
         {
             [FieldOffset(0)]
-            public ulong Size;
+            public UInt32 Size;
             /// <summary>
             /// VendorID, ProductID and VersionNumber sit at bytes 4, 6 and 8, the positions
             /// HidD_GetAttributes writes them to.
@@ -302,7 +303,7 @@ namespace MileVo
         [DllImport("hid.dll", SetLastError = true)]
         public static extern bool HidD_GetPreparsedData(int hObject, ref UInt32 pPHIDP_PREPARSED_DATA);
         [DllImport("hid.dll", CharSet = CharSet.Auto)]
-        public static extern bool HidD_FreePreparsedData(ref UInt32 PreparsedData);
+        public static extern bool HidD_FreePreparsedData(UInt32 PreparsedData);
         /// <summary>
         /// Pass the first element of a byte array. Byte 0 is the report ID, and the length is
         /// normally FeatureReportByteLength.
@@ -482,7 +483,7 @@ namespace MileVo
         /// </summary>
         /// <param name="handle">ウィンドウハンドル</param>
         /// <param name="guid">GUID</param>
-        public static void RegisterDevNotification(IntPtr handle, Guid guid)
+        public static IntPtr RegisterDevNotification(IntPtr handle, Guid guid)
         {
             DEV_BROADCAST_HANDLE data = new DEV_BROADCAST_HANDLE();
             // The class GUID below is used as a filter only when the device type is
@@ -499,7 +500,11 @@ namespace MileVo
             Marshal.StructureToPtr(data, devicePointer, true);
             // Flag 0 means handle is a window. Events then arrive as WM_DEVICECHANGE messages,
             // such as DBT_DEVICEARRIVAL and DBT_DEVICEREMOVECOMPLETE.
-            RegisterDeviceNotification(handle, devicePointer, 0).Equals(null);
+            // The filter is read during the call only. The returned handle is what
+            // UnregisterDevNotification takes.
+            IntPtr notification = RegisterDeviceNotification(handle, devicePointer, 0);
+            Marshal.FreeHGlobal(devicePointer);
+            return notification;
         }
 
         /// <summary>

@@ -18,5 +18,15 @@ namespace MileVo.Tests
             Assert.Equal("A", Label(Keys.A));
             Assert.Equal("Left Ctrl", Label(Keys.LControlKey));
         }
+
+        [Fact]
+        public void SideMouseButtonsGetTheFourthAndFifthButtonIds()
+        {
+            int usageId = 0;
+            Assert.Equal(KeysOperator.USAGE_PAGE_BTN, KeysOperator.ASCallToUsageId(Keys.XButton1, ref usageId));
+            Assert.Equal(4, usageId);
+            KeysOperator.ASCallToUsageId(Keys.XButton2, ref usageId);
+            Assert.Equal(5, usageId);
+        }
     }
 }
