@@ -1,4 +1,3 @@
-using LangLibrary;
 using MileVo;
 using System;
 using System.Collections.Generic;

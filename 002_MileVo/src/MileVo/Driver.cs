@@ -1,9 +1,3 @@
-using System.IO.MemoryMappedFiles;
-using System.Runtime.Remoting.Contexts;
-using System.Windows;
-using System.Windows.Forms;
-using System.Windows.Media.Animation;
-
 namespace MileVo
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using LangLib;
 using System;
 
 namespace MileVo

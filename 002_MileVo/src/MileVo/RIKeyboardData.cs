@@ -1,5 +1,3 @@
-using System;
-
 namespace MileVo
 {
     public struct RIKeyboardData

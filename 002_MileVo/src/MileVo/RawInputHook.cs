@@ -1,12 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Interop;
-using System.Windows.Threading;
-using System.Windows.Media.Animation;
-using System.Windows.Forms.DataVisualization.Charting;
-using Forms = System.Windows.Forms;
 
 namespace MileVo
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
-using System.Security.Cryptography;
 
 namespace MileVo
 {
