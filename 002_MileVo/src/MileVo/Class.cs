@@ -293,9 +293,7 @@ namespace MileVo
 
         public string SetContext(Byte funcId)
         {
-            string ret = Context;
-
-            return ret;
+            return Context;
         }
 
 

@@ -8,7 +8,7 @@ namespace MileVo
     public class GMAERGWBT7mWl : GMAERGWBT7, IWireless
     {
         public override UInt16 Vid { get { return 0x32A2; } }
-        public override UInt16 Pid { get { return (ushort)(0x0018); } }
+        public override UInt16 Pid { get { return 0x0018; } }
         public override string ProductName { get { return "GMAERGWBT7"; } }
     }
 
@@ -19,6 +19,6 @@ namespace MileVo
     {
         public override UInt16 Vid { get { return 0x32A2; } }
 
-        public override UInt16 Pid { get { return (ushort)(0x6621); } }
+        public override UInt16 Pid { get { return 0x6621; } }
     }
 }

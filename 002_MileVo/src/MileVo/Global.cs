@@ -661,7 +661,7 @@ namespace MileVo
             UInt32 ret;
             // VID goes in the high 16 bits and PID in the low 16. For example, vid 0x1BCF with pid
             // 0x0005 gives 0x1BCF0005.
-            ret = ((UInt32)vid << 16) | (UInt32)pid;
+            ret = ((UInt32)vid << 16) | pid;
             return allSupportVidPid.Contains(ret);
         }
 
@@ -933,13 +933,13 @@ namespace MileVo
         public static void WaitForDeviceArrival(MainWindow win, uint vid, uint pid, int type = 0)
         {
             lock (queueLock)
-                queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((0), vid, pid, (type)));
+                queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM(0, vid, pid, type));
         }
 
         public static void WaitForDeviceRemove(MainWindow win, uint vid, uint pid, int type = 0)
         {
             lock (queueLock)
-                queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM((1), vid, pid, (type)));
+                queueDevChangedParam.Enqueue(new DEVICE_CHANGE_PARAM(1, vid, pid, type));
         }
 
         #endregion

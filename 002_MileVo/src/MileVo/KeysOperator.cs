@@ -101,11 +101,11 @@ namespace MileVo
                     break;
                 // Win keys keep their code and are only flagged as hot keys.
                 case Keys.LWin:
-                    ret = (int)vkCode;
+                    ret = vkCode;
                     isHotKey = true;
                     break;
                 case Keys.RWin:
-                    ret = (int)vkCode;
+                    ret = vkCode;
                     isHotKey = true;
                     break;
 
@@ -118,7 +118,7 @@ namespace MileVo
                     }
                     else
                     {
-                        ret = (int)vkCode;
+                        ret = vkCode;
                     }
                     break;
 

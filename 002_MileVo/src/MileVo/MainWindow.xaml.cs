@@ -1004,7 +1004,6 @@ namespace MileVo
         /// </summary>
         private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wparam, IntPtr lparam, ref bool handled)
         {
-            IntPtr temp = IntPtr.Zero;
             //解析鼠标消息
             if (msg == WM_INPUT)
             {
@@ -1031,14 +1030,13 @@ namespace MileVo
                             {
                                 if (((device.keyParam >> i) & 1) == 1)
                                 {
-                                    int index = i;
                                     bool isMake = ((device.keyStatus >> i) & 1) == 1;
                                     if (isCurrent)
                                     {
                                         // The profile's buttonsParam must hold at least five
                                         // entries, because the bit index is used directly as the
                                         // button index.
-                                        ProfileButtonParam param = Global.obscProfiles[Global.SelectedProfileId].buttonsParam[index];
+                                        ProfileButtonParam param = Global.obscProfiles[Global.SelectedProfileId].buttonsParam[i];
                                         VirtualFunctionParam vfp = GetVirtualFunctionParam(param, device, isMake);
                                         // vfp is a local struct, so this pointer is valid only
                                         // until the call returns.
@@ -1114,7 +1112,7 @@ namespace MileVo
                                     {
                                         // Buttons of a device that is not the current product keep
                                         // their normal behaviour.
-                                        RawInputHook.SetMouseNormalFunction(index, isMake);
+                                        RawInputHook.SetMouseNormalFunction(i, isMake);
                                     }
                                 }
                             }
@@ -1172,7 +1170,7 @@ namespace MileVo
                 // WM_HOTKEY is only logged and not marked handled.
                 Global.DebugString($"---------------------------------");
             }
-            return temp;
+            return IntPtr.Zero;
         }
 
         #endregion
@@ -1442,7 +1440,7 @@ namespace MileVo
         {
             VirtualFunctionParam vfp = new VirtualFunctionParam();
             vfp.keyId = btnParam.KeyId;
-            vfp.isMake = isMake ? (byte)1 : (byte)0;
+            vfp.isMake = isMake ? 1 : 0;
             vfp.Vid = device.vid;
             vfp.Pid = device.pid;
             vfp.functionId = btnParam.FunctionId;
@@ -1831,8 +1829,7 @@ namespace MileVo
                                 // commits the name and losing focus cancels.
                                 cmbbProfile.Visibility = Visibility.Hidden;
                                 tbPrfile.Visibility = Visibility.Visible;
-                                string curName = Global.obscProfiles[index].Name;
-                                tbPrfile.Text = curName;
+                                tbPrfile.Text = Global.obscProfiles[index].Name;
                                 tbPrfile.Focus();
                                 tbPrfile.SelectAll();
                             }
@@ -1847,8 +1844,7 @@ namespace MileVo
                                 // Button settings come from the source profile. The name gets the
                                 // translated Copy suffix and the ID is the new last index.
                                 newProfile.CopyBtnsParam(Global.obscProfiles[index]);
-                                string curName = string.Format("{0} - {1}", Global.obscProfiles[index].Name, LangLibrary.Language.GetText(LangKey.Copy));
-                                newProfile.Name = curName;
+                                newProfile.Name = string.Format("{0} - {1}", Global.obscProfiles[index].Name, LangLibrary.Language.GetText(LangKey.Copy));
                                 newProfile.ID = id;
                                 Global.currentProduct.BackupHarddiskProfile(id, newProfile);
                                 Global.obscProfiles.Add(newProfile);
@@ -1863,15 +1859,13 @@ namespace MileVo
                                 fileOpen.InitialDirectory = $@"{Global.AppDirectory}";
                                 fileOpen.DefaultExt = $".{ProfileParam.FILE_EXT}";
                                 fileOpen.Filter = $"Profile File|*.{ProfileParam.FILE_EXT}";
-                                string curName;
                                 if (fileOpen.ShowDialog().GetValueOrDefault())
                                 {
                                     Global.ArrangeProfileId();
                                     // The imported profile's ID is replaced with the new last
                                     // index, and its name gets the translated Load File suffix.
                                     var newProfile = XMLHelper.DecodeXML<ProfileParam>(fileOpen.FileName);
-                                    curName = string.Format("{0} - {1}", newProfile.Name, LangLibrary.Language.GetText(LangKey.Import));
-                                    newProfile.Name = curName;
+                                    newProfile.Name = string.Format("{0} - {1}", newProfile.Name, LangLibrary.Language.GetText(LangKey.Import));
                                     var id = Global.obscProfiles.Count;
                                     newProfile.ID = id;
                                     Global.currentProduct.BackupHarddiskProfile(id, newProfile);
@@ -1995,13 +1989,13 @@ namespace MileVo
                 //启动程序
                 case FUNCTION_MENU.StartProgram:
                     newParam.param = new byte[5];
-                    if ((int)extend.Mode == (int)EXTEND_FUNCTION.program)
+                    if (extend.Mode == EXTEND_FUNCTION.program)
                     {
                         // Tag holds the full path chosen in btnProgram_Click; the button shows
                         // only the file name. An empty path or address moves focus to its input
                         // and stops without saving.
                         string path = btnProgram.Tag as string;
-                        if (path == null || path.ToString().CompareTo("") == 0)
+                        if (path == null || path.CompareTo("") == 0)
                         {
                             btnProgram.Focus();
                             return;
@@ -2273,7 +2267,7 @@ namespace MileVo
                         // A button mapped to left click is marked disabled unless more than one
                         // button maps to left click. The last left-click button therefore cannot
                         // be picked and reassigned.
-                        labelParam.IsEnabled = leftBtnCount > 1 ? true : false;
+                        labelParam.IsEnabled = leftBtnCount > 1;
                     }
                     else
                     {
@@ -2402,7 +2396,7 @@ namespace MileVo
                         {
                             var key = btnParam.param[1];
                             // A single key stored with param[0] 0 shows just that key's name.
-                            labelParam.Content = string.Format("{0}", KeysOperator.GetKeyString((Byte)key));
+                            labelParam.Content = string.Format("{0}", KeysOperator.GetKeyString(key));
                         }
                     }
                     else
@@ -2768,7 +2762,7 @@ namespace MileVo
         {
             // extend is the DataContext of both radio buttons. Its mode decides which input is
             // active, the same choice btnApply reads.
-            if ((int)extend.Mode == (int)EXTEND_FUNCTION.program)
+            if (extend.Mode == EXTEND_FUNCTION.program)
             {
                 btnProgram.IsEnabled = true;
                 tbWebPage.IsEnabled = false;
