@@ -1129,17 +1129,14 @@ namespace MileVo
             //解析设备拔插消息
             else if (msg == WM_DEVICECHANGE)
             {
-                // wparam 0x8000 (32768) is DBT_DEVICEARRIVAL and 0x8004 is
-                // DBT_DEVICEREMOVECOMPLETE. WM_HOOK_MOUSE_TRACE has that same value and is used
-                // here as the removal code.
-                if ((int)wparam == 32768 || (int)wparam == WM_HOOK_MOUSE_TRACE)
+                if ((int)wparam == UsbHidCtrl.DBT_DEVICEARRIVAL || (int)wparam == UsbHidCtrl.DBT_DEVICEREMOVECOMPLETE)
                 {
                     unsafe
                     {
                         UsbHidCtrl.DEV_BROADCAST_HDR* phdr;
                         phdr = (UsbHidCtrl.DEV_BROADCAST_HDR*)lparam.ToPointer();
-                        UsbHidCtrl.DEV_BROADCAST_HANDLE* pdev = (UsbHidCtrl.DEV_BROADCAST_HANDLE*)phdr;
-                        if ((pdev != null) && (phdr->dbch_devicetype == 5)) // DBT_DEVTYP_HANDLE
+                        UsbHidCtrl.DEV_BROADCAST_DEVICEINTERFACE* pdev = (UsbHidCtrl.DEV_BROADCAST_DEVICEINTERFACE*)phdr;
+                        if ((pdev != null) && (phdr->dbch_devicetype == UsbHidCtrl.DBT_DEVTYP_DEVICEINTERFACE))
                         {
                             // The IDs are read from the device path. The USB form is tried first,
                             // and a zero result falls back to the Bluetooth form; this is done
@@ -1152,11 +1149,11 @@ namespace MileVo
                             uint uiFlag = (vid << 16) | pid;
                             if (Global.allSupportVidPid.Contains(uiFlag)) //若是支援的裝置判斷是設備釋放
                             {
-                                if ((int)wparam == WM_HOOK_MOUSE_TRACE) //Device release
+                                if ((int)wparam == UsbHidCtrl.DBT_DEVICEREMOVECOMPLETE) //Device release
                                 {
                                     Global.WaitForDeviceRemove(this, vid, pid);
                                 }
-                                else if ((int)wparam == 32768) //Device arraival
+                                else if ((int)wparam == UsbHidCtrl.DBT_DEVICEARRIVAL) //Device arraival
                                 {
                                     Global.WaitForDeviceArrival(this, vid, pid);
                                 }

@@ -51,7 +51,7 @@ namespace MileVo
         //-------------------------------------------------
 
         //Structures
-        public unsafe struct DEV_BROADCAST_HANDLE
+        public unsafe struct DEV_BROADCAST_DEVICEINTERFACE
         {
             /// <summary>
             /// Field order mirrors the device-interface broadcast layout that
@@ -61,7 +61,7 @@ namespace MileVo
             public int dbcc_devicetype;
             public int dbcc_reserved;
             public Guid dbcc_classguid;
-            public fixed char dbch_name[256];
+            public fixed char dbcc_name[256];
         }
 
         public struct DEV_BROADCAST_HDR
@@ -138,7 +138,7 @@ namespace MileVo
         //calls user32.dll RegisterDeviceNotification.
         public static IntPtr RegisterDevNotification(IntPtr handle, Guid guid)
         {
-            USBDevice.DEV_BROADCAST_HANDLE usbHandle = new USBDevice.DEV_BROADCAST_HANDLE();
+            USBDevice.DEV_BROADCAST_DEVICEINTERFACE usbHandle = new USBDevice.DEV_BROADCAST_DEVICEINTERFACE();
             usbHandle.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;
             usbHandle.dbcc_classguid = guid;
             int usbHandleSize = Marshal.SizeOf(usbHandle);

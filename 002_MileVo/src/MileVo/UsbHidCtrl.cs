@@ -33,8 +33,8 @@ namespace MileVo
         // CreateFile系の各種パラメータの定数
         public const uint GENERIC_READ = 0x80000000;            // 読み込みアクセス許可
         /// <summary>
-        /// Access masks for CreateFile. GENERIC_READ is 0x80000000, the same value Open writes out
-        /// literally on its retry.
+        /// Access masks for CreateFile. Open asks for GENERIC_WRITE first and adds GENERIC_READ on
+        /// its retry.
         /// </summary>
         public const uint GENERIC_WRITE = 0x40000000;           // 書き込みアクセス許可
         public const uint FILE_SHARE_READ = 0x00000001;         // 読み込み共有モード
@@ -338,7 +338,7 @@ namespace MileVo
         /// <summary>
         /// デバイスに関する情報
         /// </summary> 
-        public unsafe struct DEV_BROADCAST_HANDLE
+        public unsafe struct DEV_BROADCAST_DEVICEINTERFACE
         {
             /// <summary>
             /// 構造体のサイズ
@@ -359,7 +359,7 @@ namespace MileVo
             /// <summary>
             /// デバイス名文字列
             /// </summary>
-            public fixed char dbch_name[ 256 ] ;
+            public fixed char dbcc_name[ 256 ] ;
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace MileVo
         /// <param name="guid">GUID</param>
         public static IntPtr RegisterDevNotification(IntPtr handle, Guid guid)
         {
-            DEV_BROADCAST_HANDLE data = new DEV_BROADCAST_HANDLE();
+            DEV_BROADCAST_DEVICEINTERFACE data = new DEV_BROADCAST_DEVICEINTERFACE();
             // The class GUID below is used as a filter only when the device type is
             // DBT_DEVTYP_DEVICEINTERFACE.
             data.dbcc_devicetype = DBT_DEVTYP_DEVICEINTERFACE;    // DBT_DEVTYP_DEVICEINTERFACE
@@ -509,9 +509,9 @@ namespace MileVo
         /// <summary>
         /// The device path that a WM_DEVICECHANGE message carries.
         /// </summary>
-        public static unsafe string GetDevPath(DEV_BROADCAST_HANDLE* pdev)
+        public static unsafe string GetDevPath(DEV_BROADCAST_DEVICEINTERFACE* pdev)
         {
-            return new string(pdev->dbch_name);
+            return new string(pdev->dbcc_name);
         }
 
         /// <summary>
@@ -565,7 +565,7 @@ namespace MileVo
                 // GENERIC_WRITEでOpenエラーの場合は読み書きでOPEN
                 handle = UsbHidCtrl.CreateFile(
                 lpFileName,              // ファイル名。この名前のデバイスをオープンする
-                0x80000000 | UsbHidCtrl.GENERIC_WRITE,   // アクセスモードHID用
+                UsbHidCtrl.GENERIC_READ | UsbHidCtrl.GENERIC_WRITE,   // アクセスモードHID用
                 UsbHidCtrl.FILE_SHARE_READ | UsbHidCtrl.FILE_SHARE_WRITE, // 共有モード
                 0,                      // セキュリティ記述子(OPEN_EXISTINGの場合は０にセットする)
                 UsbHidCtrl.OPEN_EXISTING,// 作成方法
