@@ -30,10 +30,9 @@ namespace MileVo
             // Cleared first so that every branch which does not set it reports false, whatever the
             // caller passed in.
             isHotKey = false;
-            // Despite the variable name, this reads the NumLock state. Below, only the exact value
-            // 1 counts as on. Any other value, including one with further bits set, gives the
-            // navigation code.
-            short capsLockStatus = Win32.GetKeyState((int)Keys.NumLock); ;
+            // Below, only the exact value 1 counts as NumLock on. Any other value, including one
+            // with further bits set, gives the navigation code.
+            short numLockStatus = Win32.GetKeyState((int)Keys.NumLock);
 
             switch ((Keys)vkCode)
             {
@@ -51,8 +50,7 @@ namespace MileVo
                     }
                     else
                     {
-                        // 163 is Keys.RControlKey and 162 is Keys.LControlKey.
-                        ret = isE0BitSet == true ? 163 : 162;
+                        ret = isE0BitSet ? (int)Keys.RControlKey : (int)Keys.LControlKey;
                         isHotKey = true;
                     }
                     break;
@@ -71,8 +69,8 @@ namespace MileVo
                     break;
                 case Keys.Menu:
                 case Keys.LMenu:
-                    // 165 is Keys.RMenu and 164 is Keys.LMenu, chosen by the E0 bit.
-                    ret = isE0BitSet == true ? 165 : 164;
+                    // RMenu or LMenu, chosen by the E0 bit.
+                    ret = isE0BitSet ? (int)Keys.RMenu : (int)Keys.LMenu;
                     isHotKey = true;
                     break;
                 case Keys.ShiftKey:
@@ -86,17 +84,15 @@ namespace MileVo
                     else
                     {
 
-                        // Scan code 0x36 gives 161 (Keys.RShiftKey); any other scan code gives 160
-                        // (Keys.LShiftKey).
-                        ret = makeCode == 0x36 ? 161 : 160;
+                        // Scan code 0x36 gives RShiftKey; any other scan code gives LShiftKey.
+                        ret = makeCode == 0x36 ? (int)Keys.RShiftKey : (int)Keys.LShiftKey;
                     }
                     isHotKey = true;
                     break;
-                // This case value is Keys.F2 | Keys.F17, i.e. 0x71 | 0x80 = 0xF1 (241), so it
-                // matches neither F2 nor F17. It returns 92 (Keys.RWin) when E0 is clear and 91
-                // (Keys.LWin) when it is set.
-                case Keys.F2 | Keys.F17:
-                    ret = isE0BitSet == false ? 92 : 91;
+                // 0xF1 (241) names no key. It returns RWin when E0 is clear and LWin when it is
+                // set.
+                case (Keys)0xF1:
+                    ret = isE0BitSet ? (int)Keys.LWin : (int)Keys.RWin;
                     isHotKey = true;
                     break;
                 // Win keys keep their code and are only flagged as hot keys.
@@ -109,12 +105,12 @@ namespace MileVo
                     isHotKey = true;
                     break;
 
-                // With E0 set this key returns 0x6F (Keys.Divide). Without E0 the code passes
-                // through unchanged.
+                // With E0 set this key returns Keys.Divide. Without E0 the code passes through
+                // unchanged.
                 case Keys.OemQuestion:
                     if(isE0BitSet)
                     {
-                        ret = 0x6F;
+                        ret = (int)Keys.Divide;
                     }
                     else
                     {
@@ -124,80 +120,80 @@ namespace MileVo
 
                 // In this run of keys, E0 set means the dedicated navigation key, and the code is
                 // kept as is. E0 clear means the numpad key. When NumLock == 1 it becomes the
-                // numpad code: Delete gives 110 (Keys.Decimal), Insert gives 96 (NumPad0), End
-                // gives 97 (NumPad1), and so on up to Prior, which gives 105 (NumPad9). Otherwise
-                // the navigation code is returned.
+                // numpad code: Delete gives Decimal, Insert gives NumPad0, End gives NumPad1, and
+                // so on up to Prior, which gives NumPad9. Otherwise the navigation code is
+                // returned.
                 case Keys.Delete:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 110 : 46;
+                        ret = numLockStatus == 1 ? (int)Keys.Decimal : (int)Keys.Delete;
                     }
                     break;
                 case Keys.Insert:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 96 : 45;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad0 : (int)Keys.Insert;
                     }
                     break;
                 case Keys.End:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 97 : 35;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad1 : (int)Keys.End;
                     }
                     break;
                 case Keys.Down:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 98 : 40;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad2 : (int)Keys.Down;
                     }
                     break;
                 case Keys.Next:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 99 : 34;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad3 : (int)Keys.Next;
                     }
                     break;
                 case Keys.Left:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 100 : 37;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad4 : (int)Keys.Left;
                     }
                     break;
                 case Keys.Clear:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        // When NumLock is not 1, this returns 0 (Keys.None) rather than Clear.
-                        ret = capsLockStatus == 1 ? 101 : 0;
+                        // When NumLock is not 1, this returns Keys.None rather than Clear.
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad5 : (int)Keys.None;
                     }
                     break;
                 case Keys.Right:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 102 : 39;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad6 : (int)Keys.Right;
                     }
                     break;
                 case Keys.Home:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 103 : 36;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad7 : (int)Keys.Home;
                     }
                     break;
                 case Keys.Up:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 104 : 38;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad8 : (int)Keys.Up;
                     }
                     break;
                 case Keys.Prior:
-                    if (isE0BitSet == false)
+                    if (!isE0BitSet)
                     {
-                        ret = capsLockStatus == 1 ? 105 : 33;
+                        ret = numLockStatus == 1 ? (int)Keys.NumPad9 : (int)Keys.Prior;
                     }
                     break;
 
-                // With E0 set this returns 44 (Keys.Snapshot); without it, Keys.Multiply (106).
+                // With E0 set this returns Keys.PrintScreen; without it, Keys.Multiply.
                 case Keys.Multiply:
-                    ret = isE0BitSet ? 44 : (int)Keys.Multiply;
+                    ret = isE0BitSet ? (int)Keys.PrintScreen : (int)Keys.Multiply;
                     break;
 
                 // Unlisted keys pass through unchanged and are never hot keys.
