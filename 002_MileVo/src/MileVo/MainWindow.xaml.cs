@@ -719,14 +719,14 @@ namespace MileVo
             series.MarkerSize = 8;
             series.LabelForeColor = System.Drawing.Color.FromArgb(251, 201, 49);
 
-            Series series2344 = chart.Series.Add(series2);
-            series2344.ChartType = SeriesChartType.Line;
-            series2344.Color = System.Drawing.Color.FromArgb(64, 140, 255);
-            series2344.YValueMembers = series2;
-            series2344.XValueMember = LangLibrary.Language.GetText(LangKey.Hour);
-            series2344.MarkerStyle = MarkerStyle.Circle;
-            series2344.MarkerSize = 8;
-            series2344.LabelForeColor = System.Drawing.Color.FromArgb(64, 140, 255);
+            Series secondSeries = chart.Series.Add(series2);
+            secondSeries.ChartType = SeriesChartType.Line;
+            secondSeries.Color = System.Drawing.Color.FromArgb(64, 140, 255);
+            secondSeries.YValueMembers = series2;
+            secondSeries.XValueMember = LangLibrary.Language.GetText(LangKey.Hour);
+            secondSeries.MarkerStyle = MarkerStyle.Circle;
+            secondSeries.MarkerSize = 8;
+            secondSeries.LabelForeColor = System.Drawing.Color.FromArgb(64, 140, 255);
         }
 
         private void ChartHistoryFlow_GetToolTipText(object sender, System.Windows.Forms.DataVisualization.Charting.ToolTipEventArgs e)
@@ -1599,56 +1599,56 @@ namespace MileVo
             }
             cmbbProfile.Visibility = Visibility.Visible;
             tbPrfile.Visibility = Visibility.Hidden;
-            List<string> list5 = new List<string>();
-            list5.Add(LangLibrary.Language.GetText(LangKey.MouseLeft));
-            list5.Add(LangLibrary.Language.GetText(LangKey.MouseRight));
-            list5.Add(LangLibrary.Language.GetText(LangKey.MouseMiddle));
-            list5.Add(LangLibrary.Language.GetText(LangKey.DoubleClick));
-            list5.Add(LangLibrary.Language.GetText(LangKey.Backward));
-            list5.Add(LangLibrary.Language.GetText(LangKey.Forward));
-            cmbbMouseBtn.ItemsSource = list5;
+            List<string> mouseButtonNames = new List<string>();
+            mouseButtonNames.Add(LangLibrary.Language.GetText(LangKey.MouseLeft));
+            mouseButtonNames.Add(LangLibrary.Language.GetText(LangKey.MouseRight));
+            mouseButtonNames.Add(LangLibrary.Language.GetText(LangKey.MouseMiddle));
+            mouseButtonNames.Add(LangLibrary.Language.GetText(LangKey.DoubleClick));
+            mouseButtonNames.Add(LangLibrary.Language.GetText(LangKey.Backward));
+            mouseButtonNames.Add(LangLibrary.Language.GetText(LangKey.Forward));
+            cmbbMouseBtn.ItemsSource = mouseButtonNames;
             // Every combo box is rebuilt with translated text and reset to its first entry.
             cmbbMouseBtn.SelectedIndex = 0;
 
-            List<string> list6 = new List<string>();
-            list6.Add(LangLibrary.Language.GetText(LangKey.Next));
-            list6.Add(LangLibrary.Language.GetText(LangKey.Previous));
-            list6.Add(LangLibrary.Language.GetText(LangKey.PlayPause));
-            list6.Add(LangLibrary.Language.GetText(LangKey.Stop));
-            list6.Add(LangLibrary.Language.GetText(LangKey.VolumeDown));
-            list6.Add(LangLibrary.Language.GetText(LangKey.VolumeUp));
-            list6.Add(LangLibrary.Language.GetText(LangKey.Mute));
-            cmbbMultyMedia.ItemsSource = list6;
+            List<string> mediaNames = new List<string>();
+            mediaNames.Add(LangLibrary.Language.GetText(LangKey.Next));
+            mediaNames.Add(LangLibrary.Language.GetText(LangKey.Previous));
+            mediaNames.Add(LangLibrary.Language.GetText(LangKey.PlayPause));
+            mediaNames.Add(LangLibrary.Language.GetText(LangKey.Stop));
+            mediaNames.Add(LangLibrary.Language.GetText(LangKey.VolumeDown));
+            mediaNames.Add(LangLibrary.Language.GetText(LangKey.VolumeUp));
+            mediaNames.Add(LangLibrary.Language.GetText(LangKey.Mute));
+            cmbbMultyMedia.ItemsSource = mediaNames;
             cmbbMultyMedia.SelectedIndex = 0;
 
-            // Item order must match the idx2 branches in btnApply.
-            List<string> list7 = new List<string>();
-            list7.Add(LangLibrary.Language.GetText(LangKey.Copy));
-            list7.Add(LangLibrary.Language.GetText(LangKey.Cut));
-            list7.Add(LangLibrary.Language.GetText(LangKey.Paste));
-            list7.Add(LangLibrary.Language.GetText(LangKey.New));
-            list7.Add(LangLibrary.Language.GetText(LangKey.WindowClose));
-            list7.Add(LangLibrary.Language.GetText(LangKey.WindowMaximize));
-            list7.Add(LangLibrary.Language.GetText(LangKey.WindowMinimize));
-            list7.Add(LangLibrary.Language.GetText(LangKey.SelectAll));
-            list7.Add(LangLibrary.Language.GetText(LangKey.Recover));
-            list7.Add(LangLibrary.Language.GetText(LangKey.Unmake));
-            list7.Add(LangLibrary.Language.GetText(LangKey.Refresh));
-            list7.Add(LangLibrary.Language.GetText(LangKey.SwitchToRightPage));
-            list7.Add(LangLibrary.Language.GetText(LangKey.SwitchToLeftPage));
-            list7.Add(LangLibrary.Language.GetText(LangKey.CloseCurrentPage));
-            list7.Add(LangLibrary.Language.GetText(LangKey.WindowsNotificationCentre));
-            list7.Add(LangLibrary.Language.GetText(LangKey.OpenTaskView));
-            list7.Add(LangLibrary.Language.GetText(LangKey.ShowDesktop));
-            list7.Add(LangLibrary.Language.GetText(LangKey.ResourceManager));
-            list7.Add(LangLibrary.Language.GetText(LangKey.LockWindows));
-            cmbbWinSystem.ItemsSource = list7;
+            // Item order must match the winSystemIdx branches in btnApply.
+            List<string> winSystemNames = new List<string>();
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.Copy));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.Cut));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.Paste));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.New));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.WindowClose));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.WindowMaximize));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.WindowMinimize));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.SelectAll));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.Recover));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.Unmake));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.Refresh));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.SwitchToRightPage));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.SwitchToLeftPage));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.CloseCurrentPage));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.WindowsNotificationCentre));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.OpenTaskView));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.ShowDesktop));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.ResourceManager));
+            winSystemNames.Add(LangLibrary.Language.GetText(LangKey.LockWindows));
+            cmbbWinSystem.ItemsSource = winSystemNames;
             cmbbWinSystem.SelectedIndex = 0;
 
-            List<string> list8 = new List<string>();
-            list8.Add(LangLibrary.Language.GetText(LangKey.ProfileCycleUp));
-            list8.Add(LangLibrary.Language.GetText(LangKey.ProfileCycleDown));
-            cmbbProfileConfig.ItemsSource = list8;
+            List<string> profileConfigNames = new List<string>();
+            profileConfigNames.Add(LangLibrary.Language.GetText(LangKey.ProfileCycleUp));
+            profileConfigNames.Add(LangLibrary.Language.GetText(LangKey.ProfileCycleDown));
+            cmbbProfileConfig.ItemsSource = profileConfigNames;
             cmbbProfileConfig.SelectedIndex = 0;
 
             tbReminder1.Text = Global.ReminderText[(int)LangLibrary.Language.LangId, 0];
@@ -1719,10 +1719,10 @@ namespace MileVo
             }
             popPoint.X = popPoint.X * 96 / dpiX;
             popPoint.Y = popPoint.Y * 96 / dpiX;
-            ContextMenuDlg contextMenuTest = new ContextMenuDlg(popPoint, contextMenuParams, button, contextMenuWidth) { ShowInTaskbar = false, Owner = this, contextParam = button };
-            contextMenuTest.ContextMenuClosed += ContextMenu_Closed;
-            contextMenuTest.buttonClick += btnCustom_Click;
-            contextMenuTest.Show();
+            ContextMenuDlg contextMenu = new ContextMenuDlg(popPoint, contextMenuParams, button, contextMenuWidth) { ShowInTaskbar = false, Owner = this, contextParam = button };
+            contextMenu.ContextMenuClosed += ContextMenu_Closed;
+            contextMenu.buttonClick += btnCustom_Click;
+            contextMenu.Show();
         }
 
         private void ContextMenu_Closed(object sender)
@@ -1891,10 +1891,10 @@ namespace MileVo
                             break;
                     }
                 }
-            }), null).Completed += Task_UpdateVersion_Completed;
+            }), null).Completed += Task_OperateProfile_Completed;
         }
 
-        public void Task_UpdateVersion_Completed(object sender, EventArgs e)
+        public void Task_OperateProfile_Completed(object sender, EventArgs e)
         {
         }
         #endregion
@@ -2020,32 +2020,32 @@ namespace MileVo
                     newParam.param = new byte[5];
                     newParam.FunctionId = (int)FUNCTION_ID.MediaKeys;
                     // The index follows the item order of cmbbMultyMedia built in LanguageChanged.
-                    int idx = cmbbMultyMedia.SelectedIndex;
-                    if (idx == 0)
+                    int mediaIdx = cmbbMultyMedia.SelectedIndex;
+                    if (mediaIdx == 0)
                     {
                         newParam.param[1] = (byte)MEDIA_KEY_CODE.VK_MEDIA_NEXT_TRACK;
                     }
-                    else if (1 == idx)
+                    else if (1 == mediaIdx)
                     {
                         newParam.param[1] = (byte)MEDIA_KEY_CODE.VK_MEDIA_PREV_TRACK;
                     }
-                    else if (2 == idx)
+                    else if (2 == mediaIdx)
                     {
                         newParam.param[1] = (byte)MEDIA_KEY_CODE.VK_MEDIA_PLAY_PAUSE;
                     }
-                    else if (3 == idx)
+                    else if (3 == mediaIdx)
                     {
                         newParam.param[1] = (byte)MEDIA_KEY_CODE.VK_MEDIA_STOP;
                     }
-                    else if (4 == idx)
+                    else if (4 == mediaIdx)
                     {
                         newParam.param[1] = (byte)MEDIA_KEY_CODE.VK_VOLUME_DOWN;
                     }
-                    else if (5 == idx)
+                    else if (5 == mediaIdx)
                     {
                         newParam.param[1] = (byte)MEDIA_KEY_CODE.VK_VOLUME_UP;
                     }
-                    else if (6 == idx)
+                    else if (6 == mediaIdx)
                     {
                         newParam.param[1] = (byte)MEDIA_KEY_CODE.VK_VOLUME_MUTE;
                     }
@@ -2057,9 +2057,7 @@ namespace MileVo
                 //Windows系统功能
                 case FUNCTION_MENU.WinSystemFunction:
                     /*第0個部分放第幾個修飾鍵:b'1 = Ctrl，2 = Shift，3 = Ctrl + Shift，4 = Alt，5 = Ctrl + Alt，6 = Ctrl + Alt + Shift，7 = Alt + Shift，8 = Win
-                    第1個部分放功能鍵的HID鍵碼（與KeysOperator.GetKeyString相同）:
-                    4 = A，6 = C，7 = D，8 = E，15 = L，16 = M，17 = N，25 = V，26 = W，27 = X，28 = Y，29 = Z，
-                    43 = Tab，61 = F4，62 = F5，82 = ↑*/
+                    第1個部分放功能鍵的HID鍵碼（HidScanKeys，與KeysOperator.GetKeyString相同）*/
                     newParam.param = new byte[5];
                     newParam.FunctionId = (int)FUNCTION_ID.CombineKey;
                     // Each entry of cmbbWinSystem stores a fixed pair in param[0] and param[1],
@@ -2067,120 +2065,120 @@ namespace MileVo
                     // labels, so a pair changed here must also change there. The list order in
                     // LanguageChanged must follow these branches. Entries may share param[1] when
                     // param[0] differs.
-                    var idx2 = cmbbWinSystem.SelectedIndex;
+                    var winSystemIdx = cmbbWinSystem.SelectedIndex;
                     //复制：Ctrl+C
-                    if (idx2 == 0)
+                    if (winSystemIdx == 0)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 6;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_c;
                     }
                     //剪切：Ctrl+X
-                    else if (1 == idx2)
+                    else if (1 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 27;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_x;
                     }
                     //粘贴：Ctrl+V
-                    else if (2 == idx2)
+                    else if (2 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 25;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_v;
                     }
                     //新建：Ctrl+N
-                    else if (3 == idx2)
+                    else if (3 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 17;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_n;
                     }
                     //关闭窗口：Alt+F4
-                    else if (4 == idx2)
+                    else if (4 == winSystemIdx)
                     {
                         newParam.param[0] = 4;
-                        newParam.param[1] = 61;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_F4;
                     }
                     //最大化窗口：Win+↑
-                    else if (5 == idx2)
+                    else if (5 == winSystemIdx)
                     {
                         newParam.param[0] = 8;
-                        newParam.param[1] = 82;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_UA;
                     }
                     //最小化窗口：Win+M
-                    else if (6 == idx2)
+                    else if (6 == winSystemIdx)
                     {
                         newParam.param[0] = 8;
-                        newParam.param[1] = 16;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_m;
                     }
                     //全选：Ctrl+A
-                    else if (7 == idx2)
+                    else if (7 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 4;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_a;
                     }
                     //恢复：Ctrl+Y
-                    else if (8 == idx2)
+                    else if (8 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 28;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_y;
                     }
                     //撤销：Ctrl+Z
-                    else if (9 == idx2)
+                    else if (9 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 29;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_z;
                     }
                     //刷新：Ctrl+F5
-                    else if (10 == idx2)
+                    else if (10 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 62;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_F5;
                     }
                     //切换到右侧页面：Ctrl+Tab
-                    else if (11 == idx2)
+                    else if (11 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 43;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_TAB;
                     }
                     //切换到左侧页面：Ctrl+Shift+Tab
-                    else if (12 == idx2)
+                    else if (12 == winSystemIdx)
                     {
                         newParam.param[0] = 3;
-                        newParam.param[1] = 43;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_TAB;
                     }
                     //关闭当前页面：Ctrl+W
-                    else if (13 == idx2)
+                    else if (13 == winSystemIdx)
                     {
                         newParam.param[0] = 1;
-                        newParam.param[1] = 26;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_w;
                     }
                     //Windows通知中心：Win+A
-                    else if (14 == idx2)
+                    else if (14 == winSystemIdx)
                     {
                         newParam.param[0] = 8;
-                        newParam.param[1] = 4;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_a;
                     }
                     //任务视图：Alt+Tab
-                    else if (15 == idx2)
+                    else if (15 == winSystemIdx)
                     {
                         newParam.param[0] = 4;
-                        newParam.param[1] = 43;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_TAB;
                     }
                     //显示桌面：Win+D
-                    else if (16 == idx2)
+                    else if (16 == winSystemIdx)
                     {
                         newParam.param[0] = 8;
-                        newParam.param[1] = 7;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_d;
                     }
                     //资源管理器：Win+E
-                    else if (17 == idx2)
+                    else if (17 == winSystemIdx)
                     {
                         newParam.param[0] = 8;
-                        newParam.param[1] = 8;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_e;
                     }
                     //锁定计算机：Win+L
-                    else if (18 == idx2)
+                    else if (18 == winSystemIdx)
                     {
                         newParam.param[0] = 8;
-                        newParam.param[1] = 15;
+                        newParam.param[1] = (byte)HidScanKeys.KEY_l;
                     }
                     else
                     {
@@ -2210,20 +2208,20 @@ namespace MileVo
                 case FUNCTION_MENU.UserConfiguration:
                     //參數:param[0]為上一個、下一個；而param[1]為fprofile功能鍵ID
                     newParam.param = new byte[5];
-                    var idx3 = cmbbProfileConfig.SelectedIndex;
-                    if (idx3 == 0)
+                    var profileConfigIdx = cmbbProfileConfig.SelectedIndex;
+                    if (profileConfigIdx == 0)
                     {
                         newParam.FunctionId = (int)FUNCTION_ID.ProfileCycleUp; //profile shift up
                     }
-                    else if (idx3 == 1)
+                    else if (profileConfigIdx == 1)
                     {
                         newParam.FunctionId = (int)FUNCTION_ID.ProfileCycleDown; //profile shift down
                     }
-                    else if (idx3 == 2)
+                    else if (profileConfigIdx == 2)
                     {
                         newParam.FunctionId = (int)FUNCTION_ID.ProfileUp; //profile up
                     }
-                    else if (idx3 == 3)
+                    else if (profileConfigIdx == 3)
                     {
                         newParam.FunctionId = (int)FUNCTION_ID.ProfileDown; //profile down
                     }
@@ -2303,88 +2301,88 @@ namespace MileVo
                     {
                         if (btnParam.param[0] == 1)
                         {
-                            if (btnParam.param[1] == 6)
+                            if (btnParam.param[1] == (byte)HidScanKeys.KEY_c)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.Copy);
                             }
-                            else if (btnParam.param[1] == 27)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_x)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.Cut);
                             }
-                            else if (btnParam.param[1] == 25)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_v)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.Paste);
                             }
-                            else if (btnParam.param[1] == 17)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_n)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.New);
                             }
-                            else if (btnParam.param[1] == 4)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_a)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.SelectAll);
                             }
-                            else if (btnParam.param[1] == 28)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_y)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.Recover);
                             }
-                            else if (btnParam.param[1] == 29)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_z)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.Unmake);
                             }
-                            else if (btnParam.param[1] == 62)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_F5)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.Refresh);
                             }
-                            else if (btnParam.param[1] == 43)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_TAB)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.SwitchToRightPage);
                             }
-                            else if (btnParam.param[1] == 26)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_w)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.CloseCurrentPage);
                             }
                         }
                         else if (btnParam.param[0] == 3)
                         {
-                            if (btnParam.param[1] == 43)
+                            if (btnParam.param[1] == (byte)HidScanKeys.KEY_TAB)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.SwitchToLeftPage);
                             }
                         }
                         else if (btnParam.param[0] == 4)
                         {
-                            if (btnParam.param[1] == 61)
+                            if (btnParam.param[1] == (byte)HidScanKeys.KEY_F4)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowClose);
                             }
-                            else if (btnParam.param[1] == 43)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_TAB)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.OpenTaskView);
                             }
                         }
                         else if (btnParam.param[0] == 8)
                         {
-                            if (btnParam.param[1] == 4)
+                            if (btnParam.param[1] == (byte)HidScanKeys.KEY_a)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowsNotificationCentre);
                             }
-                            else if (btnParam.param[1] == 7)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_d)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.ShowDesktop);
                             }
-                            else if (btnParam.param[1] == 8)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_e)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.ResourceManager);
                             }
-                            else if (btnParam.param[1] == 15)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_l)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.LockWindows);
                             }
-                            else if (btnParam.param[1] == 82)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_UA)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMaximize);
                             }
-                            else if (btnParam.param[1] == 16)
+                            else if (btnParam.param[1] == (byte)HidScanKeys.KEY_m)
                             {
                                 labelParam.Content = LangLibrary.Language.GetText(LangKey.WindowMinimize);
                             }
