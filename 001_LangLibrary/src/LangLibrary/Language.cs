@@ -69,10 +69,10 @@ namespace LangLibrary
             if (s_resourceDictionary != null)
             {
                 var strKey = GetKeyString(keyId);
-                var en = s_resourceDictionary.Cast<System.Collections.DictionaryEntry>().FirstOrDefault(r => r.Key.ToString() == strKey);
-                if (en.Value != null)
+                var entry = s_resourceDictionary.Cast<System.Collections.DictionaryEntry>().FirstOrDefault(r => r.Key.ToString() == strKey);
+                if (entry.Value != null)
                 {
-                    text = en.Value.ToString();
+                    text = entry.Value.ToString();
                 }
                 else
                 {
@@ -86,14 +86,14 @@ namespace LangLibrary
         public static string GetText(LangKey keyId, LanguageIndex LangId)
         {
             var uri = $"pack://application:,,,/LangLib;Component/Themes/{LangId}.xaml";
-            var s_resourceDict = new ResourceDictionary();
-            s_resourceDict.Source = new System.Uri(uri);
+            var resourceDict = new ResourceDictionary();
+            resourceDict.Source = new System.Uri(uri);
             string text = string.Empty;
             var strKey = GetKeyString(keyId);
-            var en = s_resourceDict.Cast<System.Collections.DictionaryEntry>().FirstOrDefault(r => r.Key.ToString() == strKey);
-            if (en.Value != null)
+            var entry = resourceDict.Cast<System.Collections.DictionaryEntry>().FirstOrDefault(r => r.Key.ToString() == strKey);
+            if (entry.Value != null)
             {
-                text = en.Value.ToString();
+                text = entry.Value.ToString();
 
             }
             else
@@ -115,12 +115,11 @@ namespace LangLibrary
             if (s_resourceDictionary != null)
             {
                 var strKey = GetKeyString(keyId);
-                var en = s_resourceDictionary.Cast<System.Collections.DictionaryEntry>().FirstOrDefault(r => r.Key.ToString() == strKey);
+                var entry = s_resourceDictionary.Cast<System.Collections.DictionaryEntry>().FirstOrDefault(r => r.Key.ToString() == strKey);
                 
-                if (en.Value != null)
+                if (entry.Value != null)
                 {
-                    text = en.Value.ToString();
-                    text = $"{prefix}{en.Value.ToString()}{suffix}";
+                    text = $"{prefix}{entry.Value}{suffix}";
                 }
                 else
                 {
@@ -140,23 +139,23 @@ namespace LangLibrary
                 foreach (var key in args)
                 {
                     var strKey = GetKeyString(key);
-                    var en = entries.FirstOrDefault(r => r.Key.ToString() == strKey);
-                    if (en.Value != null)
+                    var entry = entries.FirstOrDefault(r => r.Key.ToString() == strKey);
+                    if (entry.Value != null)
                     {
                         if (s_langId == LanguageIndex.EN)
                         {
                             if (text.Length == 0)
                             {
-                                text = en.Value.ToString();
+                                text = entry.Value.ToString();
                             }
                             else
                             {
-                                text = text + " " + en.Value.ToString();
+                                text = text + " " + entry.Value.ToString();
                             }
                         }
                         else
                         {
-                            text = text + en.Value.ToString();
+                            text = text + entry.Value.ToString();
                         }
                     }
                 }
@@ -168,7 +167,7 @@ namespace LangLibrary
         
         public static string GetKeyString(LangKey key)
         {
-            return $"LangKey.{key.ToString()}";
+            return $"LangKey.{key}";
         }
         public static string GetKeyString(string key)
         {

@@ -627,14 +627,14 @@ namespace MileVo
             {
                 if (!type.IsAbstract)
                 {
-                    Type BaseType = type;
+                    Type baseType = type;
                     while (true)
                     {
-                        if ((null == BaseType.BaseType) || (BaseType == typeof(DeviceBase)))
+                        if ((null == baseType.BaseType) || (baseType == typeof(DeviceBase)))
                             break;
-                        BaseType = BaseType.BaseType;
+                        baseType = baseType.BaseType;
                     }
-                    if (BaseType == typeof(DeviceBase))
+                    if (baseType == typeof(DeviceBase))
                     {
                         object obj = type.Assembly.CreateInstance(type.FullName, true);
                         if (obj != null)
