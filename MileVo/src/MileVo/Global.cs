@@ -802,9 +802,9 @@ namespace MileVo
                     foreach (var param in queueDevChangedParam)    //删除队列中的重复消息，可能有多个消息发送，在本线程合并之
                     {
                         Boolean _bExist = false;
-                        foreach (var para1 in queueTemp)   //检查本次参数是否已经存在
+                        foreach (var keptParam in queueTemp)   //检查本次参数是否已经存在
                         {
-                            if (param.compare(para1))
+                            if (param.compare(keptParam))
                             {
                                 _bExist = true;
                                 break;

@@ -1146,8 +1146,8 @@ namespace MileVo
                             // VID goes in the high 16 bits and PID in the low 16, the same packing
                             // as the entries of Global.allSupportVidPid. For example, VID 0x1234
                             // and PID 0x0001 give 0x12340001. Devices not in that set are ignored.
-                            uint uiFlag = (vid << 16) | pid;
-                            if (Global.allSupportVidPid.Contains(uiFlag)) //若是支援的裝置判斷是設備釋放
+                            uint vidPid = (vid << 16) | pid;
+                            if (Global.allSupportVidPid.Contains(vidPid)) //若是支援的裝置判斷是設備釋放
                             {
                                 if ((int)wparam == UsbHidCtrl.DBT_DEVICEREMOVECOMPLETE) //Device release
                                 {
@@ -1703,11 +1703,10 @@ namespace MileVo
             contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Copy, LangLibrary.Language.GetText(LangKey.Copy), selectedIndex, true));
             contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Import, LangLibrary.Language.GetText(LangKey.Import), selectedIndex, true));
             contextMenuParams.Add(new ContextMenuParam((int)ProfileOperation.Export, LangLibrary.Language.GetText(LangKey.Export), selectedIndex, true));
-            // btnWidth is used as the vertical offset, so the menu opens 32 units below the
-            // button's top edge.
-            int btnWidth = 32;
+            // The menu opens 32 units below the button's top edge.
+            int menuOffsetY = 32;
             int contextMenuWidth = 160;
-            Point popPoint = new Point(0, btnWidth);
+            Point popPoint = new Point(0, menuOffsetY);
             popPoint = button.PointToScreen(popPoint);
             // PointToScreen gives device pixels, and dividing by DPI/96 converts back to WPF
             // units. At 144 DPI a screen point (300, 450) becomes (200, 300). The X DPI is used

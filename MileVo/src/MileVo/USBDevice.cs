@@ -125,10 +125,10 @@ namespace MileVo
             string tempPath = path.ToUpper();
             // Same rules as GetUSBVid, keyed on the first "PID_", so the same example path gives
             // "3C4D".
-            int vid_start = tempPath.IndexOf("PID_");
-            if (vid_start != -1)
+            int pid_start = tempPath.IndexOf("PID_");
+            if (pid_start != -1)
             {
-                pid = tempPath.Substring(vid_start + 4, 4);
+                pid = tempPath.Substring(pid_start + 4, 4);
             }
 
             return pid;
